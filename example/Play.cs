@@ -11,6 +11,7 @@ public static class Play
 	public static void Start(string prefsPath)
 	{
 		PlayerPrefs.FilePath = prefsPath;
+		ReadDataController.ds = null;
 		Time.timeScale = 1;
 		Scenes.Register();
 		Load("MainMenu");

@@ -298,7 +298,7 @@ namespace UnityEngine
 		{
 			foreach (var f in src.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 			{
-				if (f.IsNotSerialized || f.IsInitOnly) continue;
+				if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) continue;
 				f.SetValue(dst, Remap(f.GetValue(src), map));
 			}
 		}
