@@ -1,6 +1,7 @@
 // The host's input calls: what a player does, and what the screen shows. Used by Program and by the tests.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -74,6 +75,9 @@ public static class Play
 		bool shown = renderer == null || renderer.enabled;
 		string text = go.GetComponent<tk2dTextMesh>()?.text ?? go.GetComponent<TMPro.TextMeshPro>()?.text;
 		string sprite = go.GetComponent<tk2dBaseSprite>()?.spriteName;
+		// A Spine character shows its animation and where it stands.
+		var spine = go.GetComponent<SkeletonAnimation>();
+		if (spine != null && spine.AnimationName != null) sprite = spine.AnimationName + " at x " + go.transform.position.x.ToString("0.0", CultureInfo.InvariantCulture);
 		if (shown && (!string.IsNullOrEmpty(text) || !string.IsNullOrEmpty(sprite)))
 			sb.Append(new string(' ', depth * 2)).Append(go.name)
 				.Append(string.IsNullOrEmpty(sprite) ? "" : " [" + sprite + "]")

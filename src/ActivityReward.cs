@@ -139,8 +139,8 @@ public class ActivityReward : MonoBehaviour {
 		// Rewards are granted only if the stored day differs from today, which stops double claims
 		// on the same day.
 		if ((SaveVariable.dayNow - DateTime.Now.DayOfYear) != 0) {
-			// dayIndex indexes the seven-entry table, so it must stay below seven or the lookup
-			// throws.
+			// dayIndex indexes the seven-entry table; after the seventh day a new week starts.
+			SaveVariable.dayIndex %= _arrReward.Length;
 			switch ((int)(_arrReward[SaveVariable.dayIndex].x)) {
 			case 1:
 				SaveVariable._coin += (int)(_arrReward[SaveVariable.dayIndex].y);

@@ -31,7 +31,7 @@ public class AxeZeus : MonoBehaviour {
 					col.GetComponent<HealthEnemy>().ReduceMove(reduceSpeed, duration);
 				}
 				if (reduceAttack > 0) {
-					col.GetComponent<HealthEnemy>().ReduceMove(reduceAttack, duration);
+					col.GetComponent<HealthEnemy>().ReduceAttack(reduceAttack, duration);
 				}
 			}
 		}

@@ -24,8 +24,8 @@ public class BulletSoldier : MonoBehaviour {
 		if (typeDamage == 1 && col.CompareTag ("Enemy")) {
 			bool knocked = false;
 			if(_knockBackChance >0){
-				// Random.Range(0, n) is always below n, so any positive chance always knocks back.
-				int value = Random.Range(0, _knockBackChance);
+				// The chance is rolled out of 100, as the hero's knockback is.
+				int value = Random.Range(0, 100);
 				if(value < _knockBackChance){
 					knocked = true;
 				}

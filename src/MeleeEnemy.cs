@@ -56,7 +56,7 @@ public class MeleeEnemy : Enemy {
 	{
 
 		if (SaveVariable._isTut) {
-			if (TutorialController.indexTut == 2) {
+			if (TutorialGameController.index == 2) {
 				GameObject.FindGameObjectWithTag ("TutorialController").GetComponent<TutorialGameController>().SwitchTut();
 			} 
 		}
@@ -106,9 +106,9 @@ public class MeleeEnemy : Enemy {
 					if (Mathf.Abs (posCheck.x - bullet.transform.position.x) < GetRange (typeEnemy, isSkill)) {
 						isAttack = true;
 						if (_target != null) {
-							if (_target != GameObject.FindGameObjectWithTag ("Player")) {
-								// Assumes every non-player target in the soldier list carries
-								// MeleeSollider; Home reached here would throw.
+							if (_target != GameObject.FindGameObjectWithTag ("Player") && _target != Home) {
+								// Only a soldier target carries MeleeSollider; the player and Home
+								// are left out.
 								if (_target.GetComponent<MeleeSollider> ().isDie) {
 									_target = null;
 								}

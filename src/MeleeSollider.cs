@@ -200,9 +200,8 @@ public class MeleeSollider : Sollider {
 					} else {
 						bool knockBack = false;
 						if (_knockBackChance > 0) {
-							// Any positive knockback chance always knocks back, as Range stays
-							// below the bound.
-							int value = Random.Range (0, _knockBackChance);
+							// The chance is rolled out of 100, as the hero's knockback is.
+							int value = Random.Range (0, 100);
 							if (value < _knockBackChance) {
 								knockBack = true;
 							}

@@ -94,7 +94,7 @@ public class SkillHeroManager : MonoBehaviour {
 			// whose id minus 2 equals indexNewHero; row 0 is never announced.
 			if(listFriendModel[j].level_open == SaveVariable._currentLevelMap && j > 0 && SaveVariable.indexNewHero ==  listFriendModel[j].id - 2){
 				_dialogNewSoldier.SetActive(true);
-				_dialogNewSoldier.GetComponent<DialogNewSoldier>().ActiveNewHero(listFriendModel[j].id - 2);
+				_dialogNewSoldier.GetComponent<DialogNewSoldier>().ActiveNewHero(listFriendModel[j].id - 1);
 			}
 		}
 		listSkillModel.Clear();

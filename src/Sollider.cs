@@ -14,8 +14,8 @@ public class Sollider : MonoBehaviour {
 	}
 
 	public virtual float GetDamage(int type){
-		// Attack uses the saved level for the type as an index into that type's level table.
-		_damage = ReadDataController.listSolliderLevel [type][SaveVariable.arrSoldierLevel[type]].attack;
+		// Attack is the row of the soldier's own saved level (saved by id, type + 1; level 1 is row 0).
+		_damage = ReadDataController.listSolliderLevel [type][SaveVariable.arrSoldierLevel[type + 1] - 1].attack;
 		return _damage;
 	}
 

@@ -408,6 +408,7 @@ public class UIController : MonoBehaviour
             if (SaveVariable._phomai > 0)
             {
                 SaveVariable._phomai--;
+                GameObject.FindGameObjectWithTag("Player").SendMessage("MaxHealth");
             }
             else
             {

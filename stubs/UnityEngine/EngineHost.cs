@@ -261,9 +261,9 @@ namespace UnityEngine
 			var map = new Dictionary<Object, Object>();
 			var copy = CopyTree(srcGo, null, map);
 			copy.name = srcGo.name + "(Clone)";
+			foreach (var pair in map) if (pair.Key is Component c) CopyFields(c, (Component)pair.Value, map);
 			copy.transform.localPosition = position ?? srcGo.transform.position;
 			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
-			foreach (var pair in map) if (pair.Key is Component c) CopyFields(c, (Component)pair.Value, map);
 			if (copy.InScene)
 				foreach (var go in EngineHost.Tree(copy))
 					if (go.activeInHierarchy) foreach (var mb in go.Behaviours()) EngineHost.Activate(mb);
