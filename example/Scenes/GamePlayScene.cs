@@ -1,6 +1,7 @@
 // GamePlay, the battle: the statue on the left (the hero may back off behind it), the road and the
 // hero's path to the right end, where the level's waves come out; the hero, the camera, soldiers,
-// towers, the HUD and its dialogs, the battle tutorial's hints and a dragon. Art is blank; characters are Spine skeletons (Skeletons.cs).
+// towers, the HUD and its dialogs, the battle tutorial's hints and a dragon. Art is blank; characters
+// are Spine skeletons (Skeletons.cs).
 using Spine;
 using UnityEngine;
 
@@ -263,7 +264,7 @@ public static class GamePlayScene
 		e.attackWay = System.Array.IndexOf(Shooters, type) >= 0 ? 0 : 1;
 		e.istreatment = System.Array.IndexOf(Healers, type) >= 0 ? 1 : 0;
 		if (System.Array.IndexOf(Buffers, type) >= 0) e.InscreaseDamageBuff = 1.3f;
-		e.posAttack = B.Obj("AttackPoint", go, null, -0.4f, 0.9f).transform;
+		e.posAttack = B.Obj("AttackPoint", go, null, e.attackWay == 1 ? 0 : -0.4f, 0.9f).transform;   // a shooter's weapon is ahead
 		e.iconBuff = Hidden(B.Sprite("BuffIcon", go, "buff").gameObject);
 		var h = B.Add<HealthEnemy>(go);
 		h.coin = drops[0];
