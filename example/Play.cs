@@ -35,8 +35,7 @@ public static class Play
 		var box = go == null ? null : go.GetComponent<BoxCollider>();
 		if (go == null || (box != null && !box.enabled)) { Console.WriteLine("nothing to press: " + name); return; }
 		var item = go.GetComponent<tk2dUIItem>();
-		if (item != null) EngineHost.SafeCall(item.SimulateClick); else go.SendMessage("OnMouseDown");
-		EngineHost.Step();
+		if (item != null) EngineHost.Step(item.SimulateClick); else EngineHost.Step(() => go.SendMessage("OnMouseDown"));
 	}
 
 	static Gesture Gesture(float x)
@@ -47,16 +46,14 @@ public static class Play
 	public static void Touch(string side)
 	{
 		var g = Gesture(side == "left" ? Screen.width * 0.15f : Screen.width * 0.85f);
-		EngineHost.SafeCall(() => EasyTouch.RaiseTouchDown(g));
-		EngineHost.Step();
+		EngineHost.Step(() => EasyTouch.RaiseTouchDown(g));
 	}
-	public static void Release() { EngineHost.SafeCall(() => EasyTouch.RaiseTouchUp(Gesture(Screen.width / 2f))); EngineHost.Step(); }
+	public static void Release() { EngineHost.Step(() => EasyTouch.RaiseTouchUp(Gesture(Screen.width / 2f))); }
 	public static void Swipe(float dx)
 	{
 		var g = Gesture(Screen.width / 2f);
 		g.swipeVector = new Vector2(dx, 0);
-		EngineHost.SafeCall(() => EasyTouch.RaiseSwipe(g));
-		EngineHost.Step();
+		EngineHost.Step(() => EasyTouch.RaiseSwipe(g));
 	}
 	public static void Key(string key) { EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), key)); EngineHost.Step(); }
 	public static void Wait(float seconds) { EngineHost.Run(seconds); }

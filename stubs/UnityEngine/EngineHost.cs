@@ -70,7 +70,8 @@ namespace UnityEngine
 			for (int i = 0; i < frames; i++) Step();
 		}
 
-		public static void Step()
+		// One frame; the player's input of that frame is delivered after Start, before Update.
+		public static void Step(Action input = null)
 		{
 			Time.unscaledDeltaTime = FrameTime;
 			Time.deltaTime = FrameTime * Time.timeScale;
@@ -79,9 +80,8 @@ namespace UnityEngine
 			Input.down.Clear(); Input.down.UnionWith(Input.pending); Input.pending.Clear();
 
 			Physics();
-			var live = new List<MonoBehaviour>();
-			foreach (var go in SceneObjects()) if (go.activeInHierarchy) live.AddRange(go.Behaviours());
-			foreach (var mb in live) if (!mb.started && mb._enabled && !mb.destroyed) { mb.started = true; Message(mb, "Start"); }
+			var live = Live();
+			if (input != null) { SafeCall(input); live = Live(); }
 			foreach (var mb in live) if (mb._enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Message(mb, "Update");
 			RunInvokes();
 			RunCoroutines();
@@ -90,6 +90,15 @@ namespace UnityEngine
 			foreach (var d in destroys.Where(d => d.time <= Time.time).ToList()) { destroys.Remove(d); DestroyNow(d.obj); }
 			PlayerPrefs.Flush();
 			if (pendingScene != null) LoadScene(pendingScene);
+		}
+
+		// The behaviours of active objects, each started before its first Update.
+		static List<MonoBehaviour> Live()
+		{
+			var live = new List<MonoBehaviour>();
+			foreach (var go in SceneObjects()) if (go.activeInHierarchy) live.AddRange(go.Behaviours());
+			foreach (var mb in live) if (!mb.started && mb._enabled && !mb.destroyed) { mb.started = true; Message(mb, "Start"); }
+			return live;
 		}
 
 		// Scene objects in tree order: roots in creation order, each followed by its children.
