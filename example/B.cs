@@ -37,5 +37,16 @@ public static class B
 		return s;
 	}
 
+	public static TMPro.TextMeshPro Tmp(string name, GameObject parent, string text = "")
+	{
+		var t = Add<TMPro.TextMeshPro>(Obj(name, parent));
+		t.text = text;
+		return t;
+	}
+
+	// An object that starts hidden.
+	public static GameObject Hidden(GameObject go) { go.SetActive(false); return go; }
+	public static GameObject Hidden(string name, GameObject parent) { return Hidden(Obj(name, parent)); }
+
 	public static GameObject Prefab(string name) { return EngineHost.CreateAsset(name); }
 }

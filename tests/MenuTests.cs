@@ -12,12 +12,11 @@ public class MenuTests : IDisposable
 	public MenuTests() { EngineHost.Errors.Clear(); }
 	public void Dispose() { Assert.Empty(EngineHost.Errors); }
 
-	// A fresh run (the data is read once a process, so the first-run progress is read back from the new
-	// empty file), the progress set up, then the menu after its first frames.
+	// A fresh run (a new process starts the menu tutorial at step 0), the progress set up, then the menu
+	// after its first frames.
 	static void Menu(Action setup = null, bool tutorial = false)
 	{
 		Fresh.Start();
-		SaveVariable.LoadGame();
 		SaveVariable._isTut = tutorial;
 		TutorialController.indexTut = 0;
 		setup?.Invoke();

@@ -38,8 +38,8 @@ public static class GamePlayScene
 		hero.heroes = heroes;
 		hero._bullet = new[] { Axe("Axe", true), Axe("Dart", false), Axe("IceShard", false) };
 		hero._bulide = Bomb();
-		hero._armor = Hidden(B.Sprite("Armor", heroGo, "hudun").gameObject);
-		hero._skill2Yur = Hidden(B.Sprite("Whirlwind", heroGo, "xuanfeng").gameObject);
+		hero._armor = B.Hidden(B.Sprite("Armor", heroGo, "hudun").gameObject);
+		hero._skill2Yur = B.Hidden(B.Sprite("Whirlwind", heroGo, "xuanfeng").gameObject);
 		hero._hpRecover = Fx("HealEffect", "huifu");
 		hero.posAttack2 = B.Obj("AttackPoint", heroGo, null, 0.8f, 1).transform;
 
@@ -68,7 +68,7 @@ public static class GamePlayScene
 		var dragonGo = Character(B.Obj("Dragon", null, null, 10, 2.2f), Skeletons.Dragon(), "tho ra lua", false);
 		var dragon = B.Add<Dragon>(dragonGo);
 		dragon.animController = dragonGo.GetComponent<SkeletonAnimation>();
-		dragon._effect = Hidden(B.Sprite("Fire", dragonGo, "huoyan").gameObject);
+		dragon._effect = B.Hidden(B.Sprite("Fire", dragonGo, "huoyan").gameObject);
 
 		Hud(hero, home, ga);
 		Tutorial();
@@ -84,7 +84,7 @@ public static class GamePlayScene
 		ui.bgEnergy = Sliced("EnergyBack", bar, "nengliang_di");
 		ui.barEnergy = Sliced("Energy", bar, "nengliang_tiao");
 		ui.txtValueEnergy = B.Text("EnergyValue", bar);
-		ui.btnUpgrade = Hidden(Btn("Upgrade", go, go, "UpgradeEnergy", "Upgrade energy").gameObject);
+		ui.btnUpgrade = B.Hidden(Btn("Upgrade", go, go, "UpgradeEnergy", "Upgrade energy").gameObject);
 		ui._iconHero = B.Sprite("HeroIcon", go);
 		hero.healthBar = Clipped("HeroHealth", go, "zhandou_hero_xue_1", 0);
 		hero.blood = B.Sprite("Blood", go);
@@ -143,17 +143,17 @@ public static class GamePlayScene
 		ui._gameOverDialog = over;
 
 		var win = Dialog("WinDialog", go, "Victory");
-		ui.txtGoldAward = Tmp("Award", win);
-		ui.txtGolddrop = Tmp("GoldFound", win);
-		ui.txtDiamonDrop = Tmp("GemsFound", win);
+		ui.txtGoldAward = B.Tmp("Award", win);
+		ui.txtGolddrop = B.Tmp("GoldFound", win);
+		ui.txtDiamonDrop = B.Tmp("GemsFound", win);
 		Btn("Continue", win, go, "LetGo", "Continue");
 		ui._winOb = win;
 
 		// The item offer (cheese, shield, ankh) and the gem and gold dialog it opens when gems are short.
 		var item = Dialog("ItemDialog", go, null);
 		var store = B.Add<InforStore>(item);
-		store._txtName = Tmp("Name", item);
-		store._txtDes = Tmp("Description", item);
+		store._txtName = B.Tmp("Name", item);
+		store._txtDes = B.Tmp("Description", item);
 		store._icon = B.Sprite("Icon", item);
 		store._count = B.Text("Owned", item);
 		store._panel1 = PricePanel("Prices", item, true).gameObject;
@@ -248,7 +248,7 @@ public static class GamePlayScene
 		s.istreatment = type == 2 ? 1 : 0;
 		s._knockBackChance = new[] { 20, 0, 0, 10, 0, 0, 0, 10, 15, 30 }[type];
 		s._posAttack = B.Obj("AttackPoint", go, null, 0.4f, 0.9f).transform;
-		s.iconBuff = Hidden(B.Sprite("BuffIcon", go, "buff").gameObject);
+		s.iconBuff = B.Hidden(B.Sprite("BuffIcon", go, "buff").gameObject);
 		var h = B.Add<HealthSoldier>(go);
 		h._healthBar = Clipped("HealthBar", go, "xue", 1.9f).gameObject;
 		h._effectRecover = Fx("HealEffect", "huifu");
@@ -265,7 +265,7 @@ public static class GamePlayScene
 		e.istreatment = System.Array.IndexOf(Healers, type) >= 0 ? 1 : 0;
 		if (System.Array.IndexOf(Buffers, type) >= 0) e.InscreaseDamageBuff = 1.3f;
 		e.posAttack = B.Obj("AttackPoint", go, null, e.attackWay == 1 ? 0 : -0.4f, 0.9f).transform;   // a shooter's weapon is ahead
-		e.iconBuff = Hidden(B.Sprite("BuffIcon", go, "buff").gameObject);
+		e.iconBuff = B.Hidden(B.Sprite("BuffIcon", go, "buff").gameObject);
 		var h = B.Add<HealthEnemy>(go);
 		h.coin = drops[0];
 		h.diamon = drops[1];
@@ -330,7 +330,7 @@ public static class GamePlayScene
 		var s = B.Add<BtnSkills>(go);
 		s._icon = B.Sprite("Icon", go, icon);
 		s._mask = Clipped("Mask", go, "", 0);
-		s._mask2 = Hidden(B.Sprite("Cooldown", go, "lengque").gameObject);
+		s._mask2 = B.Hidden(B.Sprite("Cooldown", go, "lengque").gameObject);
 		s._clickEffect = Fx("ReadyEffect", null);
 		return s;
 	}
@@ -345,11 +345,11 @@ public static class GamePlayScene
 	{
 		var go = B.Obj(name, dialog);
 		var p = B.Add<PanelBuyItem>(go);
-		p._price1 = Tmp("Price1", go);
+		p._price1 = B.Tmp("Price1", go);
 		Btn("Buy1", go, dialog, "Buy1", "Buy 1");
 		if (two)
 		{
-			p._price2 = Tmp("Price5", go);
+			p._price2 = B.Tmp("Price5", go);
 			Btn("Buy5", go, dialog, "Buy2", "Buy 5");
 		}
 		return p;
@@ -374,11 +374,10 @@ public static class GamePlayScene
 	}
 	static GameObject Dialog(string name, GameObject parent, string title)
 	{
-		var go = Hidden(B.Obj(name, parent));
+		var go = B.Hidden(B.Obj(name, parent));
 		if (title != null) B.Text("Title", go, title);
 		return go;
 	}
-	static GameObject Hidden(GameObject go) { go.SetActive(false); return go; }
 	static GameObject Fx(string name, string sprite)
 	{
 		var go = B.Prefab(name);
@@ -386,7 +385,6 @@ public static class GamePlayScene
 		return go;
 	}
 	static void Register(string path, GameObject asset) { EngineHost.RegisterResource(path, asset); }
-	static TMPro.TextMeshPro Tmp(string name, GameObject parent) { return B.Add<TMPro.TextMeshPro>(B.Obj(name, parent)); }
 	static tk2dClippedSprite Clipped(string name, GameObject parent, string sprite, float y)
 	{
 		var c = B.Add<tk2dClippedSprite>(B.Obj(name, parent, null, 0, y));

@@ -1,7 +1,6 @@
 // SelectHeroes: the level map, the level dialog (hero skills, soldiers and defences, item shop), the team
 // choice, and every menu dialog with the buttons the scripts expect, plus the menu tutorial's hints.
 using UnityEngine;
-using TMPro;
 
 public static class SelectHeroesScene
 {
@@ -37,17 +36,17 @@ public static class SelectHeroesScene
 		Btn("Activity", ui, ui, "OpenDialogActivity", "huodong");
 		Btn("Gift", ui, ui, "ViewAds", "libao");
 
-		var dialog = c._dialog = Hidden("LevelDialog", ui);
-		var team = c._dialogSelectSkill = Hidden("TeamDialog", ui);
-		var info = c._dialogInfo = Hidden("InfoDialog", ui);
-		var enemies = c._dialogInfoEnemy = Hidden("EnemyDialog", ui);
-		var missions = c._dialogMission = Hidden("MissionDialog", ui);
-		var store = c._dialogItemStore = Hidden("StoreDialog", ui);
-		var buyHero = c._dialogBuyChar = Hidden("BuyHeroDialog", ui);
-		var buy = c._dialogBuyGold = Hidden("BuyDialog", ui);
-		var activity = c._dialogActivity = Hidden("ActivityDialog", ui);
-		var gift = c._dialogAds = Hidden("GiftDialog", ui);
-		var newSoldier = Hidden("NewSoldierDialog", ui);
+		var dialog = c._dialog = B.Hidden("LevelDialog", ui);
+		var team = c._dialogSelectSkill = B.Hidden("TeamDialog", ui);
+		var info = c._dialogInfo = B.Hidden("InfoDialog", ui);
+		var enemies = c._dialogInfoEnemy = B.Hidden("EnemyDialog", ui);
+		var missions = c._dialogMission = B.Hidden("MissionDialog", ui);
+		var store = c._dialogItemStore = B.Hidden("StoreDialog", ui);
+		var buyHero = c._dialogBuyChar = B.Hidden("BuyHeroDialog", ui);
+		var buy = c._dialogBuyGold = B.Hidden("BuyDialog", ui);
+		var activity = c._dialogActivity = B.Hidden("ActivityDialog", ui);
+		var gift = c._dialogAds = B.Hidden("GiftDialog", ui);
+		var newSoldier = B.Hidden("NewSoldierDialog", ui);
 
 		// The level dialog: its bar, the mission button with its badge, and three tabs.
 		c._txtGold2 = B.Text("Gold2", dialog);
@@ -60,8 +59,8 @@ public static class SelectHeroesScene
 		var teamBtn = Btn("Team", dialog, ui, "OpenSelectSkilAndsoldier", "chuzhan", 5, -3);
 		c.arrBtnTab = new[] { Tab("TabHero", dialog, ui, "TabSelect", 1), Tab("TabSoldier", dialog, ui, "TabSelect", 0), Tab("TabShop", dialog, ui, "TabSelect", 0) };
 		var heroPanel = B.Obj("HeroPanel", dialog, null, -3, 2);
-		var soldierPanel = Hidden("SoldierPanel", dialog);
-		var shopPanel = Hidden("ShopPanel", dialog);
+		var soldierPanel = B.Hidden("SoldierPanel", dialog);
+		var shopPanel = B.Hidden("ShopPanel", dialog);
 		c.arrPanel = new[] { heroPanel, soldierPanel, shopPanel };
 		c._heroManager = heroPanel;
 		c._soldierManager = soldierPanel;
@@ -93,23 +92,23 @@ public static class SelectHeroesScene
 		var io = B.Add<ItemObject>(shopItem);
 		io.icon = B.Sprite("Icon", shopItem);
 		io._name = B.Text("Name", shopItem);
-		io._value = Tmp("Price", shopItem);
+		io._value = B.Tmp("Price", shopItem);
 		shop._itemOb = shopItem;
 
 		// Upgrade info: icon, name, description, a row a stat (current, next), price, upgrade.
 		var di = B.Add<DialogInfo>(info);
 		di._mainIcon = B.Sprite("Icon", info);
-		di._name = Tmp("Name", info);
-		di._des = Tmp("Description", info);
+		di._name = B.Tmp("Name", info);
+		di._des = B.Tmp("Description", info);
 		di.posVisibleUpgarde = B.Obj("Stats", info).transform;
 		var row = B.Prefab("Stat");
 		var iu = B.Add<ItemUpgrade>(row);
 		iu._icon = B.Sprite("Icon", row);
-		iu.valueCurrent = Tmp("Current", row);
-		iu.valueNext = Tmp("Next", row);
+		iu.valueCurrent = B.Tmp("Current", row);
+		iu.valueNext = B.Tmp("Next", row);
 		di.valueUpgrade = row;
 		di._valueIcon = B.Sprite("PriceIcon", info, "coin");
-		di.txtPrice = Tmp("Price", info);
+		di.txtPrice = B.Tmp("Price", info);
 		// The upgrade pays in the dialog, then the open grid shows the new level and price.
 		var upgrade = Btn("Upgrade", info, null, "Press", "shengji", 1, -2);
 		upgrade.sendMessageTarget = upgrade.gameObject;
@@ -119,7 +118,7 @@ public static class SelectHeroesScene
 		// Team choice: skill tab (with the hero's two skill slots) and soldier tab (five slots).
 		c.arrBtnTab2 = new[] { Tab("TabSkills", team, ui, "TabSelect2", 1), Tab("TabSoldiers", team, ui, "TabSelect2", 0) };
 		var skillChoice = B.Obj("SkillChoice", team);
-		var soldierChoice = Hidden("SoldierChoice", team);
+		var soldierChoice = B.Hidden("SoldierChoice", team);
 		c.arrPanel2 = new[] { skillChoice, soldierChoice };
 		c._switchBtn2 = B.Obj("SkillSlots", team);
 		var shc = c._choiceSkillHero = B.Add<SkillHeroChooseManager>(skillChoice);
@@ -158,7 +157,7 @@ public static class SelectHeroesScene
 		mc._labelMission = Badge(tabM.gameObject);
 		mc._labelDailyMission = Badge(tabD.gameObject);
 		var regular = B.Obj("Regular", missions);
-		var daily = Hidden("Daily", missions);
+		var daily = B.Hidden("Daily", missions);
 		mc.arrMissionTab = new[] { regular, daily };
 		mc._contentTask = Scroll(regular);
 		mc.scrollTask = regular.GetComponent<tk2dUIScrollableArea>();
@@ -170,17 +169,17 @@ public static class SelectHeroesScene
 		// Item store: one or five of a consumable, or a single hero unlock, for gems.
 		var st = B.Add<InforStore>(store);
 		st._icon = B.Sprite("Icon", store);
-		st._txtName = Tmp("Name", store);
-		st._txtDes = Tmp("Description", store);
+		st._txtName = B.Tmp("Name", store);
+		st._txtDes = B.Tmp("Description", store);
 		st._count = B.Text("Owned", store);
 		st._panel1 = B.Obj("Packs", store);
 		var p1 = B.Add<PanelBuyItem>(st._panel1);
-		p1._price1 = Tmp("Price1", st._panel1);
-		p1._price2 = Tmp("Price5", st._panel1);
+		p1._price1 = B.Tmp("Price1", st._panel1);
+		p1._price2 = B.Tmp("Price5", st._panel1);
 		Btn("Buy1", st._panel1, store, "Buy1", "goumai");
 		Btn("Buy5", st._panel1, store, "Buy2", "goumai");
 		st._panel2 = B.Obj("Single", store);
-		B.Add<PanelBuyItem>(st._panel2)._price1 = Tmp("Price", st._panel2);
+		B.Add<PanelBuyItem>(st._panel2)._price1 = B.Tmp("Price", st._panel2);
 		Btn("BuyOne", st._panel2, store, "Buy1", "goumai");
 		st._itemController = shop;
 		st._uiController = c;
@@ -199,7 +198,7 @@ public static class SelectHeroesScene
 		bd.txtGold = B.Text("Gold", buy);
 		bd.txtDiamon = B.Text("Gems", buy);
 		bd.arBtn = new[] { Btn("TabGems", buy, buy, "Tab1Selected", "huodong2").gameObject, Btn("TabGold", buy, buy, "Tab2Selected", "huodong3").gameObject };
-		bd.arrTabs = new[] { B.Obj("GemPanel", buy), Hidden("GoldPanel", buy) };
+		bd.arrTabs = new[] { B.Obj("GemPanel", buy), B.Hidden("GoldPanel", buy) };
 		for (int i = 1; i <= 6; i++)
 		{
 			Btn("BuyGems" + i, bd.arrTabs[0], buy, "BuyDiamon" + i, "zuanshi_" + i);
@@ -212,14 +211,14 @@ public static class SelectHeroesScene
 		ar._arrButton = new[] { Btn("TabDays", activity, activity, "Tab1Click", "huodong2").gameObject,
 			Btn("TabGoldChest", activity, activity, "Tab2Click", "huodong3").gameObject,
 			Btn("TabGemChest", activity, activity, "Tab3Click", "huodong3").gameObject };
-		ar._arrTabs = new[] { B.Obj("Days", activity), Hidden("GoldChest", activity), Hidden("GemChest", activity) };
+		ar._arrTabs = new[] { B.Obj("Days", activity), B.Hidden("GoldChest", activity), B.Hidden("GemChest", activity) };
 		ar._arrDay = new GameObject[7];
 		for (int i = 0; i < 7; i++)
 		{
 			var day = B.Sprite("Day" + (i + 1), ar._arrTabs[0], "qiandao_" + (i + 1)).gameObject;
 			var dr = B.Add<DayReward>(day);
 			dr._mask = B.Sprite("Locked", day, "mask").gameObject;
-			dr._active = Hidden("Claimed", day);
+			dr._active = B.Hidden("Claimed", day);
 			B.Add<tk2dSprite>(dr._active).spriteName = "gou";
 			ar._arrDay[i] = day;
 		}
@@ -239,7 +238,7 @@ public static class SelectHeroesScene
 		B.Add<BoxCollider>(newSoldier);
 		ns.arrSoldiers = new GameObject[10];
 		for (int i = 0; i < 10; i++) ns.arrSoldiers[i] = B.Sprite("Soldier" + (i + 1), newSoldier, "soldier_" + (i + 1)).gameObject;
-		ns._nameSoldiers = Tmp("Name", newSoldier);
+		ns._nameSoldiers = B.Tmp("Name", newSoldier);
 
 		// The menu tutorial: a hint a step, on what the player should touch next.
 		var tut = B.Add<TutorialController>(B.Obj("Tutorial", null, "TutorialController"));
@@ -272,20 +271,6 @@ public static class SelectHeroesScene
 		return b.gameObject;
 	}
 
-	static TextMeshPro Tmp(string name, GameObject parent, string text = "")
-	{
-		var t = B.Add<TextMeshPro>(B.Obj(name, parent));
-		t.text = text;
-		return t;
-	}
-
-	static GameObject Hidden(string name, GameObject parent)
-	{
-		var go = B.Obj(name, parent);
-		go.SetActive(false);
-		return go;
-	}
-
 	// A scroll area on the panel, measuring its content.
 	static Transform Scroll(GameObject panel)
 	{
@@ -297,7 +282,7 @@ public static class SelectHeroesScene
 	// A badge whose first child is its count.
 	static GameObject Badge(GameObject parent)
 	{
-		var badge = Hidden("Badge", parent);
+		var badge = B.Hidden("Badge", parent);
 		B.Text("Count", badge);
 		B.Add<tk2dSprite>(badge).spriteName = "hongdian";
 		return badge;
@@ -313,10 +298,10 @@ public static class SelectHeroesScene
 		var h = B.Add<SkillHero>(p);
 		h.icon = B.Sprite("Icon", p);
 		h.txtLevelValue = B.Text("Level", p);
-		h._name = Tmp("Name", p);
+		h._name = B.Tmp("Name", p);
 		h._iconValue = B.Sprite("PriceIcon", p, "coin");
 		B.Add<MeshRenderer>(h._iconValue.gameObject);
-		h._value = Tmp("Price", p);
+		h._value = B.Tmp("Price", p);
 		return p;
 	}
 
@@ -329,8 +314,8 @@ public static class SelectHeroesScene
 		var ic = B.Add<ItemChoose>(p);
 		ic.type = type;
 		ic._icon = B.Sprite("Icon", p);
-		ic._name = Tmp("Name", p);
-		ic._mask = Hidden("Chosen", p);
+		ic._name = B.Tmp("Name", p);
+		ic._mask = B.Hidden("Chosen", p);
 		B.Add<tk2dSprite>(ic._mask).spriteName = "mask";
 		ic._valueIcon = B.Sprite("CostIcon", p, "energy").gameObject;
 		ic._value = B.Text("Cost", p);
@@ -361,18 +346,18 @@ public static class SelectHeroesScene
 		var p = B.Prefab("Mission");
 		B.Add<tk2dSprite>(p).spriteName = "renwu_bj";
 		var m = B.Add<Mission>(p);
-		m._name = Tmp("Name", p);
-		m._des = Tmp("Description", p);
-		m._progress = Tmp("Progress", p);
+		m._name = B.Tmp("Name", p);
+		m._des = B.Tmp("Description", p);
+		m._progress = B.Tmp("Progress", p);
 		m._progressBar = B.Add<tk2dClippedSprite>(B.Obj("Bar", p));
 		m._progressBar.spriteName = "jindu";
-		m._isComplete = Hidden("Complete", p);
+		m._isComplete = B.Hidden("Complete", p);
 		B.Add<tk2dSprite>(m._isComplete).spriteName = "wancheng";
 		m._notReceived = B.Obj("Reward", p);
 		m._icon = B.Sprite("RewardIcon", m._notReceived);
-		m._coinValue = Tmp("RewardValue", m._notReceived);
+		m._coinValue = B.Tmp("RewardValue", m._notReceived);
 		m._btnReward = Btn("Claim", m._notReceived, p, "RewardMission", "lingqu").gameObject;
-		m._received = Hidden("Received", p);
+		m._received = B.Hidden("Received", p);
 		B.Add<tk2dSprite>(m._received).spriteName = "yilingqu";
 		return p;
 	}

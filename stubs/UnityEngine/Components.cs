@@ -27,8 +27,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public Vector3 size = Vector3.one;
-		public Bounds bounds { get { return new Bounds(transform.position, size); } }
+		public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
 	}
 
 	public class MeshRenderer : Renderer { }

@@ -76,7 +76,6 @@ namespace UnityEngine
 			Time.unscaledDeltaTime = FrameTime;
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.realtimeSinceStartup += FrameTime;
 			Input.down.Clear(); Input.down.UnionWith(Input.pending); Input.pending.Clear();
 
 			Physics();

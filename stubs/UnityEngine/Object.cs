@@ -19,7 +19,6 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return o != null; }
 		public override bool Equals(object o) { return o is Object other ? this == other : o == null && destroyed; }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name; }
@@ -35,11 +34,9 @@ namespace UnityEngine
 		internal GameObject _gameObject;
 		public GameObject gameObject { get { return _gameObject; } }
 		public Transform transform { get { return _gameObject.transform; } }
-		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
 		public override string name { get { return _gameObject.name; } set { _gameObject.name = value; } }
 		public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
 		public bool CompareTag(string t) { return _gameObject.CompareTag(t); }
-		public void SendMessage(string method, object arg = null) { _gameObject.SendMessage(method, arg); }
 	}
 
 	public class Behaviour : Component
@@ -67,14 +64,12 @@ namespace UnityEngine
 		public void Invoke(string method, float time) { EngineHost.AddInvoke(this, method, time, -1f); }
 		public void InvokeRepeating(string method, float time, float repeatRate) { EngineHost.AddInvoke(this, method, time, repeatRate); }
 		public void CancelInvoke(string method) { EngineHost.invokes.RemoveAll(i => i.target == this && i.method == method); }
-		public void CancelInvoke() { EngineHost.invokes.RemoveAll(i => i.target == this); }
 		public bool IsInvoking(string method) { return EngineHost.invokes.Exists(i => i.target == this && i.method == method); }
 		public Coroutine StartCoroutine(string method)
 		{
 			return StartCoroutine((IEnumerator)EngineHost.FindMethod(GetType(), method, 0).Invoke(this, null));
 		}
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Coroutine { internal MonoBehaviour owner; internal IEnumerator routine; internal float waitUntil; }
@@ -89,7 +84,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public override string name { get { return _name; } set { _name = value; } }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			_name = name;
@@ -179,13 +173,10 @@ namespace UnityEngine
 			set { localPosition = _parent == null ? value : value - _parent.position; }
 		}
 		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value.x, value.y, value.z); } }
 		public Transform parent { get { return _parent; } set { SetParent(value); } }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 		public void Translate(Vector3 translation) { localPosition += translation; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
 		public void SetParent(Transform p, bool worldPositionStays = true)
 		{

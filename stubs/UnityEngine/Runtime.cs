@@ -9,11 +9,11 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float deltaTime, unscaledDeltaTime, time, realtimeSinceStartup;
+		public static float deltaTime, unscaledDeltaTime, time;
 		public static float timeScale = 1f;
 	}
 
-	public enum KeyCode { None, Escape, Space, Return }
+	public enum KeyCode { None, Escape }
 
 	public static class Input
 	{
@@ -29,7 +29,6 @@ namespace UnityEngine
 	public static class Resources
 	{
 		public static Object Load(string path) { Object o; return EngineHost.resources.TryGetValue(path, out o) ? o : null; }
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 	}
 
 	public static class Debug
@@ -77,12 +76,9 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return Data.ContainsKey(key); }
 		public static int GetInt(string key, int defaultValue = 0) { var v = Get(key); return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture); }
-		public static float GetFloat(string key, float defaultValue = 0) { var v = Get(key); return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key) ?? defaultValue; }
 		public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, (value ?? "").Replace("\n", " ").Replace("\t", " ")); }
-		public static void DeleteAll() { Data.Clear(); Save(); }
 		public static void Save()
 		{
 			var lines = new List<string>();
