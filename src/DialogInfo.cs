@@ -89,6 +89,9 @@ public class DialogInfo : MonoBehaviour {
 		foreach (Transform child in posVisibleUpgarde) {
 			Destroy(child.gameObject);
 		}
+		// The dialog is reused for every item: stats the item below doesn't set go back to -1, so get no row.
+		_damage = _friendly_damage = _duration = -1;
+		_life = _reduce_hurt = _reduce_move_speed = _reduce_attack_speed = _improve_per = _rebound_hurt_per = _tigger_prob = -1;
 		switch (_type) {
 		case 1 : 
 			_nextMoney = listSkillLevel1[_level].next_money;

@@ -438,6 +438,17 @@ public class MenuTests : IDisposable
 		Assert.Equal(before, Money());
 		Assert.Equal("max", Text(Child(All("Cell(Clone)")[0], "Price")));
 
+		// The dialog is reused: the Sniper opened after a skill that slows shows only its own rows.
+		Play.Click("CloseInfo");
+		var skills = All("Cell(Clone)").Select(c => c.GetComponent<SkillHero>()).ToList();
+		Play.Click("Cell(Clone)#" + (skills.FindIndex(c => c.listSkillLevel1[0].reduce_move_speed != -1) + 1));
+		Play.Click("CloseInfo");
+		Play.Click("TabSoldier");
+		var sniper = All("Cell(Clone)").Select(c => c.GetComponent<SkillHero>()).First(c => c._type == 2 && c._id == 2);
+		Play.Click("Cell(Clone)#" + (All("Cell(Clone)").IndexOf(sniper.gameObject) + 1));
+		var stats = Find("InfoDialog").GetComponent<DialogInfo>().posVisibleUpgarde.Cast<Transform>();
+		Assert.Equal(new[] { "qianghua_wuli", "qianghua_xue" }, stats.Select(t => Child(t.gameObject, "Icon").GetComponent<tk2dSprite>().spriteName));
+
 		// A defence pays the same way; soldiers and defences show their own stat rows.
 		Play.Click("CloseInfo");
 		Play.Click("TabSoldier");
