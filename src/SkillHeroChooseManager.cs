@@ -36,11 +36,9 @@ public class SkillHeroChooseManager : MonoBehaviour {
 			if(arrSkillSelect.Count > i){
 				arrSkillChoice[i].GetComponent<ChoiceBox>().closeIcon.SetActive(true);
 				arrSkillChoice[i].GetComponent<ChoiceBox>().icon.gameObject.SetActive(true);
-				if(arrSkillSelect[i] != null){
-					arrSkillChoice[i].GetComponent<ChoiceBox>().isHave = true;
-					arrSkillChoice[i].GetComponent<ChoiceBox>()._skillModel = arrSkillSelect[i];
-					arrSkillChoice[i].GetComponent<ChoiceBox>().icon.SetSprite(arrSkillSelect[i].photo_url.Substring(0,arrSkillSelect[i].photo_url.IndexOf(".png")));
-				}
+				arrSkillChoice[i].GetComponent<ChoiceBox>().isHave = true;
+				arrSkillChoice[i].GetComponent<ChoiceBox>()._skillModel = arrSkillSelect[i];
+				arrSkillChoice[i].GetComponent<ChoiceBox>().icon.SetSprite(arrSkillSelect[i].photo_url.Substring(0,arrSkillSelect[i].photo_url.IndexOf(".png")));
 			}else{
 				arrSkillChoice[i].GetComponent<ChoiceBox>().closeIcon.SetActive(false);
 				arrSkillChoice[i].GetComponent<ChoiceBox>().icon.gameObject.SetActive(false);
@@ -64,7 +62,6 @@ public class SkillHeroChooseManager : MonoBehaviour {
 			Destroy(child.gameObject);
 		}
 
-		ReloadCurrentSkill ();
 		MyDataService ds = ReadDataController.ds;
 		listSkillModel = ds.GetSkillModel("Select * From skills_model where id >= 100 ORDER BY level_open").FindAll(s => (s.heroid == SaveVariable.indexHeroSelect || s.heroid == -1) && SaveVariable.arrSkillLevel[s.id] > 0);
 		int row = 0;
@@ -82,11 +79,6 @@ public class SkillHeroChooseManager : MonoBehaviour {
 
 			skill.GetComponent<ItemChoose>()._name.text = listSkillModel[i].name;
 			skill.GetComponent<ItemChoose>()._skillModel = listSkillModel[i];
-			for(int j = 0; j < arrSkillSelect.Count;j++){
-				if(listSkillModel[i].id == arrSkillSelect[j].id){
-					skill.GetComponent<ItemChoose>()._mask.SetActive(true);
-				}
-			}
 
 			skill.GetComponent<ItemChoose> ()._icon.SetSprite (listSkillModel [i].photo_url.Substring (0, listSkillModel [i].photo_url.IndexOf (".png")));
 			skill.transform.localScale = new Vector3 (1, 1, 1);
@@ -95,5 +87,7 @@ public class SkillHeroChooseManager : MonoBehaviour {
 			listItemChoose.Add(skill.GetComponent<ItemChoose>());
 			row ++;
 		}
+		// The slots, and the mask on each tile already chosen.
+		ReloadCurrentSkill ();
 	}
 }

@@ -438,22 +438,28 @@ public class MenuTests : IDisposable
 		Assert.Equal(before, Money());
 		Assert.Equal("max", Text(Child(All("Cell(Clone)")[0], "Price")));
 
+		// The first cell that matches opens its info.
+		SkillHero OpenCell(Func<SkillHero, bool> which)
+		{
+			var cells = All("Cell(Clone)");
+			int k = cells.FindIndex(c => which(c.GetComponent<SkillHero>()));
+			Play.Click("Cell(Clone)#" + (k + 1));
+			return cells[k].GetComponent<SkillHero>();
+		}
+
 		// The dialog is reused: the Sniper opened after a skill that slows shows only its own rows.
 		Play.Click("CloseInfo");
-		var skills = All("Cell(Clone)").Select(c => c.GetComponent<SkillHero>()).ToList();
-		Play.Click("Cell(Clone)#" + (skills.FindIndex(c => c.listSkillLevel1[0].reduce_move_speed != -1) + 1));
+		OpenCell(c => c.listSkillLevel1[0].reduce_move_speed != -1);
 		Play.Click("CloseInfo");
 		Play.Click("TabSoldier");
-		var sniper = All("Cell(Clone)").Select(c => c.GetComponent<SkillHero>()).First(c => c._type == 2 && c._id == 2);
-		Play.Click("Cell(Clone)#" + (All("Cell(Clone)").IndexOf(sniper.gameObject) + 1));
+		OpenCell(c => c._type == 2 && c._id == 2);
 		var stats = Find("InfoDialog").GetComponent<DialogInfo>().posVisibleUpgarde.Cast<Transform>();
 		Assert.Equal(new[] { "qianghua_wuli", "qianghua_xue" }, stats.Select(t => Child(t.gameObject, "Icon").GetComponent<tk2dSprite>().spriteName));
 
 		// A defence pays the same way; soldiers and defences show their own stat rows.
 		Play.Click("CloseInfo");
 		Play.Click("TabSoldier");
-		var statue = All("Cell(Clone)").Select(c => c.GetComponent<SkillHero>()).First(c => c._type == 3 && c._id == 1);
-		Play.Click("Cell(Clone)#" + (All("Cell(Clone)").IndexOf(statue.gameObject) + 1));
+		var statue = OpenCell(c => c._type == 3 && c._id == 1);
 		Assert.Equal(statue.listDefenseLevel[0].life + "", Text(All("Current")[0]));
 		Play.Click("Upgrade");
 		Assert.Equal(2, SaveVariable.arrDefenseLevel[1]);

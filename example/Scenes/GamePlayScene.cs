@@ -374,7 +374,7 @@ public static class GamePlayScene
 	}
 	static GameObject Dialog(string name, GameObject parent, string title)
 	{
-		var go = B.Hidden(B.Obj(name, parent));
+		var go = B.Hidden(name, parent);
 		if (title != null) B.Text("Title", go, title);
 		return go;
 	}

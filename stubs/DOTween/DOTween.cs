@@ -7,7 +7,7 @@ using UnityEngine;
 namespace DG.Tweening
 {
 	public delegate void TweenCallback();
-	public enum Ease { Unset, Linear, OutQuad, OutBack }
+	public enum Ease { Linear, OutQuad, OutBack }
 	public enum LoopType { Restart, Yoyo }
 	public enum RotateMode { WorldAxisAdd }
 

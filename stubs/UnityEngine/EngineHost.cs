@@ -87,7 +87,6 @@ namespace UnityEngine
 			if (OnFrame != null) SafeCall(OnFrame);
 			Visibility(live);
 			foreach (var d in destroys.Where(d => d.time <= Time.time).ToList()) { destroys.Remove(d); DestroyNow(d.obj); }
-			PlayerPrefs.Flush();
 			if (pendingScene != null) LoadScene(pendingScene);
 		}
 

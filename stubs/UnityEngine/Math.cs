@@ -63,7 +63,6 @@ namespace UnityEngine
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-		public static float Max(float a, float b) { return Math.Max(a, b); }
 	}
 
 	public static class Random
@@ -78,7 +77,6 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public static Color white { get { return new Color(1, 1, 1, 1); } }
 	}
 
 	public struct Rect

@@ -46,7 +46,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public class HideInInspector : Attribute { }
 
-	// Saved preferences, kept in one text file (key, type, value a line) whose path the host sets.
+	// Saved preferences, kept in one text file (a key and its value a line, tab between) whose path the host sets.
 	public static class PlayerPrefs
 	{
 		static string path = "playerprefs.txt";
@@ -70,9 +70,7 @@ namespace UnityEngine
 		}
 
 		static string Get(string key) { string v; return Data.TryGetValue(key, out v) ? v : null; }
-		static void Set(string key, string value) { Data[key] = value; dirty = true; }
-		static bool dirty;
-		internal static void Flush() { if (dirty) Save(); }
+		static void Set(string key, string value) { Data[key] = value; }
 
 		public static bool HasKey(string key) { return Data.ContainsKey(key); }
 		public static int GetInt(string key, int defaultValue = 0) { var v = Get(key); return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture); }
@@ -84,7 +82,6 @@ namespace UnityEngine
 			var lines = new List<string>();
 			foreach (var kv in Data) lines.Add(kv.Key + "\t" + kv.Value);
 			File.WriteAllLines(path, lines);
-			dirty = false;
 		}
 	}
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 public class tk2dBaseSprite : MonoBehaviour
 {
 	public string spriteName;
-	public Color color = Color.white;
+	public Color color = new Color(1, 1, 1, 1);
 	public int SortingOrder;
 
 	public void SetSprite(string name) { spriteName = name; }

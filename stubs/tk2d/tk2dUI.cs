@@ -28,7 +28,7 @@ public class tk2dUIScrollableArea : MonoBehaviour
 		float length = 0;
 		if (contentContainer == null) return length;
 		foreach (Transform child in contentContainer.transform)
-			length = Mathf.Max(length, contentContainer.transform.position.y - child.position.y);
+			length = System.Math.Max(length, contentContainer.transform.position.y - child.position.y);
 		return length;
 	}
 }
