@@ -4,7 +4,7 @@ public static class LoadingScene
 	public static void Build()
 	{
 		var loading = B.Add<LoadingGamPlay>(B.Obj("LoadingGamPlay"));
-		loading._tip = B.Add<TMPro.TextMeshPro>(B.Obj("Tip", loading.gameObject));
-		B.Obj("Main Camera", null, "MainCamera").AddComponent<UnityEngine.Camera>();
+		loading._tip = B.Tmp("Tip", loading.gameObject);
+		B.Add<UnityEngine.Camera>(B.Obj("Main Camera", null, "MainCamera"));
 	}
 }

@@ -7,6 +7,6 @@ public static class MainMenuScene
 		B.Add<LoadingMenu>(B.Obj("LoadingMenu"));
 		B.Add<HomeManager>(B.Obj("HomeManager"));
 		B.Sprite("Background", null, "loading_menu");
-		B.Obj("Main Camera", null, "MainCamera").AddComponent<UnityEngine.Camera>();
+		B.Add<UnityEngine.Camera>(B.Obj("Main Camera", null, "MainCamera"));
 	}
 }

@@ -14,9 +14,10 @@ namespace UnityEngine
 
 	public class Rigidbody2D : Component
 	{
-		public float mass = 1, gravityScale = 1;
-		public Vector2 velocity;
-		public void AddForce(Vector2 force) { velocity += force / mass * 0.02f; }
+		public float gravityScale = 1;
+		Vector2 velocity;
+		// A unit mass, the force given over one 0.02 s physics step.
+		public void AddForce(Vector2 force) { velocity += force * 0.02f; }
 		internal void Step(float dt)
 		{
 			velocity += new Vector2(0, -9.81f * gravityScale * dt);
