@@ -41,8 +41,9 @@ public class ActivityReward : MonoBehaviour {
 
 
 	private void CheckDay () {
-		// DayOfYear wraps at the new year, which turns the gap negative and resets the streak.
+		// DayOfYear wraps at the new year, so a day before the stored one counts on from last year's end.
 		int _day = System.DateTime.Now.DayOfYear;
+		if (_day < SaveVariable.dayNow) _day += new DateTime(DateTime.Now.Year - 1, 12, 31).DayOfYear;
 		// A gap of exactly one day shows collected days, opens today's slot and enables the claim
 		// button.
 		if (_day - SaveVariable.dayNow == 1) {

@@ -75,7 +75,8 @@ public class BtnSoldiers : MonoBehaviour
                     if (!isActive)
                     {
                         _mask.ClipRect = new Rect(0, -1, 1, 1);
-                        t.Kill(false);
+                        if (t != null)
+                            t.Kill(false);
                         isCoudown = false;
 
                         IstanceEffectClick();
@@ -101,10 +102,10 @@ public class BtnSoldiers : MonoBehaviour
             {
                 if (!isActive)
                 {
-                    // This branch calls Kill on t without a null check, so CoutDown must have run
-                    // before energy first reaches the cost.
+                    // No tween exists until CoutDown first runs, e.g. at round start.
                     _mask.ClipRect = new Rect(0, -1, 1, 1);
-                    t.Kill(false);
+                    if (t != null)
+                        t.Kill(false);
                     isCoudown = false;
 
                     IstanceEffectClick();

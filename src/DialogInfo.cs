@@ -152,8 +152,9 @@ public class DialogInfo : MonoBehaviour {
 		posIndex = 0;
 		if(!isMax){
 			_valueIcon.gameObject.SetActive(true);
-			// Coin price wins when set; otherwise the gem price and the "drill" icon are used.
-			if (_nextMoney != -1) {
+			// Coin price wins when above 0, as UpgradeAction charges it; otherwise the gem price and
+			// the "drill" icon are used.
+			if (_nextMoney > 0) {
 				_valueIcon.SetSprite ("coin");
 				txtPrice.text = _nextMoney + string.Empty;
 			} else {

@@ -6,12 +6,10 @@ public class Dragon : MonoBehaviour {
 	public SkeletonAnimation animController;
 	public GameObject _effect;
 
-	// Use this for initialization
-	void Start () {
+	// Handlers are added on enable and removed on disable, so a re-enabled dragon still reacts.
+	void OnEnable () {
 		/* ANIMATION */
 		animController.state.Complete += CompleteSkill;
-		// Handlers are removed in OnDisable but added only in Start, so re-enabling leaves them
-		// unsubscribed.
 		animController.state.Event += ActiveSkillSpine;
 	}
 

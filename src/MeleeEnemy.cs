@@ -133,7 +133,8 @@ public class MeleeEnemy : Enemy {
 				}
 			}
 
-			if (InscreaseDamageBuff != 1) {
+			// A dead buffer buffs no one: Die has cleared the bonus.
+			if (InscreaseDamageBuff != 1 && !isDie) {
 				IncreaseFriendDamage ();
 			}
 
@@ -189,14 +190,14 @@ public class MeleeEnemy : Enemy {
 			if (!isAttack && !isKnock && !isDie && !isAttacking) {
 
 				transform.position = Vector3.MoveTowards (transform.position, new Vector3 (PathsMove [index].x, PathsMove [index].y + offset, transform.position.z),
-					Time.deltaTime * (GetSpeed (typeEnemy) - percentReduceMove / 100));
+					Time.deltaTime * (GetSpeed (typeEnemy) * (1 - percentReduceMove / 100)));
 				if (_animationController.AnimationName != "run") {
 					_animationController.state.SetAnimation (0, "run", true);
 				}
 			} else if (isKnock && !isDie) {
 				if (index > 0) {
 					transform.position = Vector3.MoveTowards (transform.position, new Vector3 (PathsMove [index - 1].x, PathsMove [index - 1].y + offset, transform.position.z),
-						Time.deltaTime * (GetSpeed (typeEnemy) - percentReduceMove / 100) * 4);
+						Time.deltaTime * (GetSpeed (typeEnemy) * (1 - percentReduceMove / 100)) * 4);
 
 				} else {
 					// With no earlier waypoint the enemy is pushed along +x instead.

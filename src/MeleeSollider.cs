@@ -163,12 +163,13 @@ public class MeleeSollider : Sollider {
 	}
 
 	/// <summary>
-	/// Type 4 buffs living allies in range and resets others to 1, itself included.
+	/// Type 4 buffs living allies in range and resets others to 1, itself included; once dead it
+	/// resets them all.
 	/// </summary>
 	void IncreaseFriendDamage(){
 		foreach(GameObject g in SpawnController.listSoldierCurrent){
 			if(g != null){ 
-				if (Mathf.Abs(transform.position.x - g.transform.position.x) < GetRange(typeSoldier) && !g.GetComponent<MeleeSollider>().isDie){
+				if (Mathf.Abs(transform.position.x - g.transform.position.x) < GetRange(typeSoldier) && !g.GetComponent<MeleeSollider>().isDie && !isDie){
 					g.GetComponent<MeleeSollider>().isInscreaseDamage = InscreaseDamageBuff;
 				}else{
 					g.GetComponent<MeleeSollider>().isInscreaseDamage = 1;

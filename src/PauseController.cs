@@ -48,7 +48,7 @@ public class PauseController : MonoBehaviour
               SaveVariable._isAudio = true;
               AudioController.Instance.Volume = 1;
 
-            if (AudioController.IsPlaying("Batlle"))
+            if (!AudioController.IsPlaying("Batlle"))
             {
                 AudioController.Play("Batlle");
             }

@@ -242,6 +242,8 @@ public class PlayerController : MonoBehaviour
 
     void FlipChar()
     {
+        // The immunity of backing off ends here even when a skill keeps the hero from turning.
+        isImmortal = false;
         if (!isSkill && !isDie)
         {
             animController.skeleton.FlipX = true;
@@ -290,7 +292,7 @@ public class PlayerController : MonoBehaviour
             return;
 
         // Advance or step back along the path when a waypoint is reached
-        if (index < PathsMove.Length - 1 && !isMoveLeft
+        if (index < PathsMove.Length - 2 && !isMoveLeft
             && Mathf.Abs(transform.position.x - PathsMove[index + 1].x) < 0.1f)
         {
             index++;
@@ -302,8 +304,8 @@ public class PlayerController : MonoBehaviour
         }
 
         // When moving right the target is the next waypoint, so index must stay below
-        // PathsMove.Length - 1. The checks above only advance index while that holds, and only
-        // step back while index > 0.
+        // PathsMove.Length - 1. The checks above only advance index up to PathsMove.Length - 2,
+        // and only step back while index > 0.
         Vector3 target = isMoveLeft ? PathsMove[index] : PathsMove[index + 1];
         transform.position = Vector3.MoveTowards(transform.position,
             new Vector3(target.x, target.y, transform.position.z), Time.deltaTime * speed);
@@ -615,9 +617,9 @@ public class PlayerController : MonoBehaviour
 			    culprit.GetComponent<HealthEnemy> ().DamageEnemy (_damage * _perRebound / 100, false);
 		    }
 		
-            // Armor lowers each hit by a flat amount, not a percentage. _reduceDamage is only
-            // non-zero while Skill5Armor is active.
-            PlayerHealth -= _damage - _reduceDamage;
+            // Armor lowers each hit by a flat amount, not a percentage, down to no damage at all.
+            // _reduceDamage is only non-zero while Skill5Armor is active.
+            PlayerHealth -= Mathf.Max(0, _damage - _reduceDamage);
             
 		    // Death plays "die" through GameOver. OnGameOver is raised only when that animation
 		    // completes, in CompleteSkill. The flash is cleared and regeneration is stopped so a
@@ -634,10 +636,10 @@ public class PlayerController : MonoBehaviour
                 CancelAutoRecover();
             }
 
-            // Below 40% of max health, each hit restarts the red flash at full opacity and fades
-            // it out over one second. The previous tween is killed first so two fades never
-            // overlap.
-            if (PlayerHealth < PlayerHealthMax * 40 / 100)
+            // Below 40% of max health, each hit that doesn't kill restarts the red flash at full
+            // opacity and fades it out over one second. The previous tween is killed first so two
+            // fades never overlap.
+            else if (PlayerHealth < PlayerHealthMax * 40 / 100)
             {
                 if (_bloodTweener != null)
                     _bloodTweener.Kill();
@@ -966,6 +968,7 @@ public class PlayerController : MonoBehaviour
         {
             PlayerHealth = PlayerHealthMax;
         }
+        UpdateBarHeath();
         GameObject yifu = Instantiate(_hpRecover, new Vector3(transform.position.x, transform.position.y + 1.0f, transform.position.z), transform.rotation)as GameObject;
         yifu.transform.parent = transform;
         Destroy(yifu, 0.6f);

@@ -190,13 +190,16 @@ public class BattleTests : IDisposable
 		Assert.True(X(knight) > x);
 		Assert.Equal(ReadDataController.listSolliderLevel[4][0].friendly_damage, knight.isInscreaseDamage, 3);
 		Assert.True(Until(() => Enemies.Any(e => e._health < e._healthMax) && knight.GetComponent<HealthSoldier>()._health < knight.GetComponent<HealthSoldier>()._healthMax));
-		Assert.True(Until(() => priest == null || knight == null, 120));
+		priest.GetComponent<HealthSoldier>().DamageSoldier(1000, false);
+		Assert.True(Until(() => priest == null, 5));
+		Assert.Equal(1, knight.isInscreaseDamage);               // the blessing ends with the priest
+		Assert.True(Until(() => knight == null, 120));
 	}
 
 	[Fact]
 	public void WavesComeOnTimeAndWalkToTheStatue()
 	{
-		Battle(3);
+		Battle(3, soldiers: new[] { 1 });
 		var waves = ReadDataController.ds.GetSpawn("Select * From plot_invasion Where plotid = ?", 3);
 		float start = Time.time;
 		Play.Touch("left");                                       // the hero backs off behind the statue and keeps moving
@@ -211,6 +214,8 @@ public class BattleTests : IDisposable
 		var home = Play.Find("Statue").GetComponent<HomeController>();
 		Assert.True(Until(() => home.healthHome < home.healthMax, 90));
 		Assert.All(Enemies, e => Assert.True(X(e) > X(home)));
+		Play.Click("BtnSoldier(Clone)");                          // a knight comes out beside the statue they strike
+		Assert.True(Until(() => SpawnController.listSoldierCurrent[0].GetComponent<HealthSoldier>()._health < ReadDataController.listSolliderLevel[0][0].life, 5));
 		Play.Release();
 	}
 
@@ -400,6 +405,15 @@ public class BattleTests : IDisposable
 		Assert.True(Shows("Dragon [tho ra lua") && Shows("Fire [huoyan]"));
 		Play.Wait(1.2f);
 		Assert.True(Shows("Dragon [run") && !Shows("Fire"));
+
+		Battle();
+		GameObject dragon = Play.Find("Dragon");
+		dragon.SetActive(false);                                  // hidden and shown again before its fire
+		dragon.SetActive(true);
+		Play.Wait(0.9f);
+		Assert.True(Shows("Fire [huoyan]"));
+		Play.Wait(1.2f);
+		Assert.True(Shows("Dragon [run") && !Shows("Fire"));
 	}
 
 	// ---- The rules the jobs rest on ----
@@ -464,6 +478,17 @@ public class BattleTests : IDisposable
 		Assert.Contains(hits, h => h == range || h == melee);
 		Assert.Contains(hits, h => h == range * 2 || h == melee * 2);   // the passive's double hits
 		Assert.InRange(knocks, 1, hits.Count(h => h == melee || h == melee * 2) - 1);   // some melee hits, not all
+
+		foreach (int soldier in new[] { 1, 4 })                 // a knight strikes, a water elemental throws
+		{
+			Battle(8, soldiers: new[] { soldier }, more: () => SaveVariable.arrSoldierLevel[soldier] = 5);
+			Play.Touch("left");                                   // the hero keeps moving: he never strikes
+			Assert.True(Until(() => UIController.curentEnergy >= ReadDataController.listSolliderModel[soldier - 1].call_charges));
+			Play.Wait(0.1f);
+			Play.Click("BtnSoldier(Clone)");
+			(hits, knocks) = Watch(1800);
+			Assert.InRange(knocks, 1, hits.Count / 2);             // by its chance, not at every hit
+		}
 	}
 
 	[Fact]
@@ -502,7 +527,11 @@ public class BattleTests : IDisposable
 		int heals = AudioController.Played.Count(p => p == "HoiMau");
 		Assert.True(Until(() => knight._health < knight._healthMax));
 		Assert.Equal(hero.PlayerHealthMax, hero.PlayerHealth);   // the soldier ahead is hit, not the hero behind
-		Assert.True(Until(() => Enemies.Any(e => e.GetComponent<MeleeEnemy>().isInscreaseDamage > 1) && Shows("BuffIcon [buff]"), 90));
+		Func<MeleeEnemy, bool> buffer = e => e.InscreaseDamageBuff != 1;
+		Assert.True(Until(() => Enemies.Any(e => !buffer(e.GetComponent<MeleeEnemy>()) && e.GetComponent<MeleeEnemy>().isInscreaseDamage > 1) && Shows("BuffIcon [buff]"), 90));
+		foreach (var e in Enemies.Where(e => buffer(e.GetComponent<MeleeEnemy>()))) e.DamageEnemy(e._health, false);
+		Play.Wait(0.1f);                                          // the buffers fall: their bonus ends
+		Assert.All(Enemies, e => Assert.Equal(1, e.GetComponent<MeleeEnemy>().isInscreaseDamage));
 		Assert.True(Until(() => AudioController.Played.Count(p => p == "HoiMau") > heals && Shows("HealEffect"), 90));
 		Assert.True(Until(() => Play.Find("Bullet3(Clone)") != null || Play.Find("Bullet6(Clone)") != null, 90));
 

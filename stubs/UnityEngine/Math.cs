@@ -60,6 +60,7 @@ namespace UnityEngine
 	{
 		public const float Rad2Deg = (float)(180 / Math.PI);
 		public static float Abs(float f) { return Math.Abs(f); }
+		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 	}
