@@ -250,7 +250,6 @@ public class PlayerController : MonoBehaviour
             if (animController.state.ToString() != "run")
             {
                 animController.state.SetAnimation(0, "run", true);
-                isImmortal = false;
             }
         }
     }

@@ -215,7 +215,8 @@ public class BattleTests : IDisposable
 		Assert.True(Until(() => home.healthHome < home.healthMax, 90));
 		Assert.All(Enemies, e => Assert.True(X(e) > X(home)));
 		Play.Click("BtnSoldier(Clone)");                          // a knight comes out beside the statue they strike
-		Assert.True(Until(() => SpawnController.listSoldierCurrent[0].GetComponent<HealthSoldier>()._health < ReadDataController.listSolliderLevel[0][0].life, 5));
+		HealthSoldier knight = SpawnController.listSoldierCurrent[0].GetComponent<HealthSoldier>();
+		Assert.True(Until(() => knight._health < knight._healthMax, 5));
 		Play.Release();
 	}
 
