@@ -15,9 +15,9 @@ public static class Program
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
-			string[] w = line.Trim().Split(new[] { ' ' }, 2);
-			string arg = w.Length > 1 ? w[1].Trim() : "";
-			switch (w[0])
+			string[] words = line.Trim().Split(new[] { ' ' }, 2);
+			string arg = words.Length > 1 ? words[1].Trim() : "";
+			switch (words[0])
 			{
 				case "": break;
 				case "click": Play.Click(arg); break;
@@ -28,7 +28,7 @@ public static class Program
 				case "wait": Play.Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 				case "look": Console.Write(Play.Look()); break;
 				case "quit": PlayerPrefs.Save(); return;
-				default: Console.WriteLine("unknown command: " + w[0]); break;
+				default: Console.WriteLine("unknown command: " + words[0]); break;
 			}
 		}
 		PlayerPrefs.Save();

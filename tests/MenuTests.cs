@@ -1,4 +1,4 @@
-// The SelectHeroes menu jobs, one short test a job played through the host (Play.*), then the rules
+// The SelectHeroes menu, one short test a screen or action played through the host (Play.*), then the rules
 // they rest on, grouped: upgrade price and max, pick limits, mission progress, daily reward gaps.
 using System;
 using System.Collections.Generic;
@@ -8,7 +8,7 @@ using Xunit;
 
 public class MenuTests : IDisposable
 {
-	// No script may throw while a job is played.
+	// No script may throw while the menu is played.
 	public MenuTests() { EngineHost.Errors.Clear(); }
 	public void Dispose() { Assert.Empty(EngineHost.Errors); }
 

@@ -3,8 +3,8 @@ public static class LoadingScene
 {
 	public static void Build()
 	{
-		var loading = B.Add<LoadingGamPlay>(B.Obj("LoadingGamPlay"));
-		loading._tip = B.Tmp("Tip", loading.gameObject);
-		B.Add<UnityEngine.Camera>(B.Obj("Main Camera", null, "MainCamera"));
+		var loading = SceneBuilder.Add<LoadingGamPlay>(SceneBuilder.Obj("LoadingGamPlay"));
+		loading._tip = SceneBuilder.Tmp("Tip", loading.gameObject);
+		SceneBuilder.Add<UnityEngine.Camera>(SceneBuilder.Obj("Main Camera", null, "MainCamera"));
 	}
 }

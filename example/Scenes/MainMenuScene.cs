@@ -3,10 +3,10 @@ public static class MainMenuScene
 {
 	public static void Build()
 	{
-		B.Add<ReadDataController>(B.Obj("ReadDataController"));
-		B.Add<LoadingMenu>(B.Obj("LoadingMenu"));
-		B.Add<HomeManager>(B.Obj("HomeManager"));
-		B.Sprite("Background", null, "loading_menu");
-		B.Add<UnityEngine.Camera>(B.Obj("Main Camera", null, "MainCamera"));
+		SceneBuilder.Add<ReadDataController>(SceneBuilder.Obj("ReadDataController"));
+		SceneBuilder.Add<LoadingMenu>(SceneBuilder.Obj("LoadingMenu"));
+		SceneBuilder.Add<HomeManager>(SceneBuilder.Obj("HomeManager"));
+		SceneBuilder.Sprite("Background", null, "loading_menu");
+		SceneBuilder.Add<UnityEngine.Camera>(SceneBuilder.Obj("Main Camera", null, "MainCamera"));
 	}
 }

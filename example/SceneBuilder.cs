@@ -1,7 +1,7 @@
 // Scene-builder helpers: one line an object, a button, a text, a sprite or a prefab. Art is blank.
 using UnityEngine;
 
-public static class B
+public static class SceneBuilder
 {
 	public static GameObject Obj(string name, GameObject parent = null, string tag = null, float x = 0, float y = 0)
 	{
