@@ -690,14 +690,14 @@ public class PlayerController : MonoBehaviour
                 }
 
                         // Get Chance Crit
-                int critChance = Random.Range(0, 100);
-                int chanceCrit;
-                if (critChance < _critChance)
-                    chanceCrit = 2;
+                int critRoll = Random.Range(0, 100);
+                int critMultiplier;
+                if (critRoll < _critChance)
+                    critMultiplier = 2;
                 else
-                    chanceCrit = 1;
+                    critMultiplier = 1;
 
-                bullet.GetComponent<AxeZeus>()._damage = GameController._RangeAttack.skills_damage * chanceCrit;   
+                bullet.GetComponent<AxeZeus>()._damage = GameController._RangeAttack.skills_damage * critMultiplier;   
                 bullet.GetComponent<AxeZeus>().duration = _duration;     
                 bullet.GetComponent<AxeZeus>().reduceAttack = _reduceAttack;  
                 bullet.GetComponent<AxeZeus>().reduceSpeed = _reduceSpeed;  
@@ -707,11 +707,11 @@ public class PlayerController : MonoBehaviour
         {
             if (e.ToString() == "attack" || e.ToString() == "attack final")
             {
-                // Knockback is rolled once per swing. The finish flag lets only the first enemy in
+                // Knockback is rolled once per swing. The knockBackUsed flag lets only the first enemy in
                 // range be knocked back. Every other enemy in range takes plain damage, each with
                 // its own crit roll.
-                int chanceKnockBack = Random.Range(0, 100);
-                bool finish = false;
+                int knockBackRoll = Random.Range(0, 100);
+                bool knockBackUsed = false;
                 switch(SaveVariable.indexHeroSelect){
                     case 1:
                         // Zeus cycles three melee sounds in turn. _attackIndex is reset to 0
@@ -749,31 +749,31 @@ public class PlayerController : MonoBehaviour
                         if (enemy.transform.position.x > transform.position.x && Vector2.Distance (enemy.transform.position, this.transform.position) < mRangeNear && !isMove ) 
                         {
                             // Get Chance Crit
-                            int critChance = Random.Range(0, 100);
-                            int chanceCrit;
-                            if (critChance < _critChance)
-                                chanceCrit = 2;
+                            int critRoll = Random.Range(0, 100);
+                            int critMultiplier;
+                            if (critRoll < _critChance)
+                                critMultiplier = 2;
                             else
-                                chanceCrit = 1;
+                                critMultiplier = 1;
                             // Get Chance Knock Back
 
-							if(!finish)
+							if(!knockBackUsed)
 							{
-                            if (chanceKnockBack < knockBackChance)
+                            if (knockBackRoll < knockBackChance)
                             {
-                                enemy.GetComponent<HealthEnemy>().DamageEnemy(GameController._MeleeAttack.skills_damage * chanceCrit, true);
+                                enemy.GetComponent<HealthEnemy>().DamageEnemy(GameController._MeleeAttack.skills_damage * critMultiplier, true);
                             }
                             else
                             {
-                                enemy.GetComponent<HealthEnemy>().DamageEnemy(GameController._MeleeAttack.skills_damage * chanceCrit, false);
+                                enemy.GetComponent<HealthEnemy>().DamageEnemy(GameController._MeleeAttack.skills_damage * critMultiplier, false);
                             }
 							}
 							else
 							{
-								 enemy.GetComponent<HealthEnemy>().DamageEnemy(GameController._MeleeAttack.skills_damage * chanceCrit, false);
+								 enemy.GetComponent<HealthEnemy>().DamageEnemy(GameController._MeleeAttack.skills_damage * critMultiplier, false);
 							}
 							
-							finish = true;
+							knockBackUsed = true;
                         }
                     }
                 }
@@ -789,10 +789,10 @@ public class PlayerController : MonoBehaviour
                         DamageSkill1Zeus();
                         break;
                     case 2:
-                        DamageSkill2Yur();
+                        DamageSkill1Yur();
                         break;
                     case 3:
-                        DamageSkill2Bing();
+                        DamageSkill1Bing();
                         break;
 
 
@@ -894,16 +894,16 @@ public class PlayerController : MonoBehaviour
         // The aim vector runs from 4 units above the hero to 6 units ahead at hero height, which
         // is (6, -4). atan2 gives about -33.7 degrees; with the two offsets taken off, the
         // rotation is about -133.7 degrees.
-        Vector3 vectorTemp = new Vector3(transform.position.x + 6.0f, transform.position.y, 0) - new Vector3(transform.position.x,transform.position.y + 4.0f,transform.position.z);
-        float rot_z = Mathf.Atan2 (vectorTemp.y , vectorTemp.x) * Mathf.Rad2Deg;
+        Vector3 aimVector = new Vector3(transform.position.x + 6.0f, transform.position.y, 0) - new Vector3(transform.position.x,transform.position.y + 4.0f,transform.position.z);
+        float rot_z = Mathf.Atan2 (aimVector.y , aimVector.x) * Mathf.Rad2Deg;
         rot_z -= 90;
         rot_z -= 10;
         // The launch direction is the local (0,1,1) vector turned by the same angle as the
         // projectile sprite, then pushed with a fixed force of 600.
-        Vector3 tagerPos = Quaternion.AngleAxis (rot_z, Vector3.forward) * new Vector3(0, 1, 1);
+        Vector3 launchDirection = Quaternion.AngleAxis (rot_z, Vector3.forward) * new Vector3(0, 1, 1);
         GameObject bullet = Instantiate (_bulide, new Vector3 (transform.position.x, transform.position.y + 4.0f, transform.position.z), Quaternion.AngleAxis (rot_z, Vector3.forward))as GameObject;
         
-        bullet.GetComponent<Rigidbody2D> ().AddForce (tagerPos * 600.0f);
+        bullet.GetComponent<Rigidbody2D> ().AddForce (launchDirection * 600.0f);
         bullet.GetComponent<BulletSkill> ()._damage = GameController._skillBulide.skills_damage;
     }
 
@@ -968,9 +968,9 @@ public class PlayerController : MonoBehaviour
             PlayerHealth = PlayerHealthMax;
         }
         UpdateBarHeath();
-        GameObject yifu = Instantiate(_hpRecover, new Vector3(transform.position.x, transform.position.y + 1.0f, transform.position.z), transform.rotation)as GameObject;
-        yifu.transform.parent = transform;
-        Destroy(yifu, 0.6f);
+        GameObject recoverEffect = Instantiate(_hpRecover, new Vector3(transform.position.x, transform.position.y + 1.0f, transform.position.z), transform.rotation)as GameObject;
+        recoverEffect.transform.parent = transform;
+        Destroy(recoverEffect, 0.6f);
     }
 
     public void Skill5Armor()
@@ -1001,7 +1001,7 @@ public class PlayerController : MonoBehaviour
         }
     }
 
-    void DamageSkill2Yur()
+    void DamageSkill1Yur()
     {
         foreach (GameObject enemy in SpawnController.listEnemyCurrent)
         {
@@ -1023,7 +1023,7 @@ public class PlayerController : MonoBehaviour
         }
     }
 
-    void DamageSkill2Bing()
+    void DamageSkill1Bing()
     {
         foreach (GameObject enemy in SpawnController.listEnemyCurrent)
         {
