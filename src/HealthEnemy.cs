@@ -48,13 +48,13 @@ public class HealthEnemy : MonoBehaviour {
 				AudioController.Play ("EnemyDead");
 				// The list is rebuilt without this enemy before the win check below, so that check
 				// sees the remaining count.
-				List<GameObject> li = new List<GameObject>();
-				foreach (GameObject game in SpawnController.listEnemyCurrent) {
-					if (game != gameObject) {
-						li.Add (game);
+				List<GameObject> remaining = new List<GameObject>();
+				foreach (GameObject enemy in SpawnController.listEnemyCurrent) {
+					if (enemy != gameObject) {
+						remaining.Add (enemy);
 					}
 				}
-				SpawnController.listEnemyCurrent = li;
+				SpawnController.listEnemyCurrent = remaining;
 				int type = gameObject.GetComponent<MeleeEnemy>().typeEnemy;
 				if (type == 2 || type == 3 || type == 4 || type == 11 || type == 13 || type == 23 || type == 24) {
 					SaveVariable._TotalSkeletonKilled++;
@@ -131,9 +131,9 @@ public class HealthEnemy : MonoBehaviour {
 		CancelInvoke ("InvisibleHealth");
 		_healthOb.SetActive (true);
 		Invoke ("InvisibleHealth", 1f);
-		GameObject obj = (GameObject)Instantiate (_effectRecover, new Vector3 (transform.position.x, transform.position.y + 1f, transform.position.z), transform.rotation) as GameObject;
-		obj.transform.parent = transform;
-		Destroy (obj, 0.6f);
+		GameObject effect = (GameObject)Instantiate (_effectRecover, new Vector3 (transform.position.x, transform.position.y + 1f, transform.position.z), transform.rotation);
+		effect.transform.parent = transform;
+		Destroy (effect, 0.6f);
 	}
 
 	void DropProp(){																				// =======> Hàm Drop Prop coin, Diamon,prop

@@ -30,7 +30,7 @@ public class MeleeEnemy : Enemy {
 
 	GameObject bulletInstance;
 	bool isAttacking;
-	[HideInInspector]public float isInscreaseDamage = 1;
+	[HideInInspector]public float increaseDamage = 1;
 	[HideInInspector]public float InscreaseDamageBuff = 1;
 
 	public GameObject iconBuff;
@@ -101,9 +101,9 @@ public class MeleeEnemy : Enemy {
 					index--;
 				}
 			}
-			foreach (GameObject bullet in SpawnController.listSoldierCurrent) {
-				if (bullet != null) {
-					if (Mathf.Abs (posCheck.x - bullet.transform.position.x) < GetRange (typeEnemy, isSkill)) {
+			foreach (GameObject soldier in SpawnController.listSoldierCurrent) {
+				if (soldier != null) {
+					if (Mathf.Abs (posCheck.x - soldier.transform.position.x) < GetRange (typeEnemy, isSkill)) {
 						isAttack = true;
 						if (_target != null) {
 							if (_target != GameObject.FindGameObjectWithTag ("Player") && _target != Home) {
@@ -117,17 +117,17 @@ public class MeleeEnemy : Enemy {
 							// distance ever seen; a new soldier wins only if it is nearer than
 							// that record.
 							if (minDisX == 0) {
-								minDisX = Mathf.Abs (bullet.transform.position.x - posCheck.x);
+								minDisX = Mathf.Abs (soldier.transform.position.x - posCheck.x);
 							} else {
-								if (Mathf.Abs (bullet.transform.position.x - posCheck.x) < minDisX) {
-									minDisX = Mathf.Abs (bullet.transform.position.x - posCheck.x);
-									_target = bullet;
+								if (Mathf.Abs (soldier.transform.position.x - posCheck.x) < minDisX) {
+									minDisX = Mathf.Abs (soldier.transform.position.x - posCheck.x);
+									_target = soldier;
 								}
 
 							}
 						}
 						if (_target == null) {
-							_target = bullet;
+							_target = soldier;
 						}
 					}
 				}
@@ -138,7 +138,7 @@ public class MeleeEnemy : Enemy {
 				IncreaseFriendDamage ();
 			}
 
-			if (isInscreaseDamage != 1 && !isDie) {
+			if (increaseDamage != 1 && !isDie) {
 				iconBuff.SetActive (true);
 			} else {
 				iconBuff.SetActive (false);
@@ -268,9 +268,9 @@ public class MeleeEnemy : Enemy {
 				// Allies out of range are reset to 1 each frame, so the bonus follows this
 				// buffer's position.
 				if (Mathf.Abs (posCheck.x - enemy.transform.position.x) < GetRange (typeEnemy, isSkill) && !enemy.GetComponent<MeleeEnemy>().isDie) {
-					enemy.GetComponent<MeleeEnemy> ().isInscreaseDamage = InscreaseDamageBuff;
+					enemy.GetComponent<MeleeEnemy> ().increaseDamage = InscreaseDamageBuff;
 				}else{
-					enemy.GetComponent<MeleeEnemy>().isInscreaseDamage = 1;
+					enemy.GetComponent<MeleeEnemy>().increaseDamage = 1;
 				}
 			}
 		}
@@ -280,7 +280,7 @@ public class MeleeEnemy : Enemy {
 	{
 		foreach (GameObject enemy in SpawnController.listEnemyCurrent) {
 			if (enemy != null ) {
-				enemy.GetComponent<MeleeEnemy> ().isInscreaseDamage = 1;
+				enemy.GetComponent<MeleeEnemy> ().increaseDamage = 1;
 			}
 		}
 	}
@@ -328,14 +328,14 @@ public class MeleeEnemy : Enemy {
 				} else if (attackWay == 1) {
 					AudioController.Play ("EnemyAttackNear");
 					if (_target.GetComponent<HealthSoldier> () != null) {
-						_target.GetComponent<HealthSoldier>().DamageSoldier (GetDamage(typeEnemy)*isInscreaseDamage,false);
+						_target.GetComponent<HealthSoldier>().DamageSoldier (GetDamage(typeEnemy)*increaseDamage,false);
 					}
 
 					if (_target.GetComponent<PlayerController> () != null) {
-						_target.GetComponent<PlayerController>().DamagePlayer(GetDamage(typeEnemy)*isInscreaseDamage,gameObject);
+						_target.GetComponent<PlayerController>().DamagePlayer(GetDamage(typeEnemy)*increaseDamage,gameObject);
 					}
 					if (_target.GetComponent<HomeController> () != null) {
-						_target.GetComponent<HomeController>().DamageHome(GetDamage(typeEnemy)*isInscreaseDamage);
+						_target.GetComponent<HomeController>().DamageHome(GetDamage(typeEnemy)*increaseDamage);
 					}
 
 				} else {
@@ -382,69 +382,69 @@ public class MeleeEnemy : Enemy {
 			Vector3 dir = Quaternion.AngleAxis (angle, Vector3.forward) * new Vector3 (0, 1, 1);
 			switch (type) {
 			case 2:
-				GameObject _bulelt = Resources.Load ("_Bullets/Enemy/Bullet3") as GameObject;
-				bulletInstance = (GameObject)Instantiate (_bulelt, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
+				GameObject bulletPrefab = Resources.Load ("_Bullets/Enemy/Bullet3") as GameObject;
+				bulletInstance = (GameObject)Instantiate (bulletPrefab, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
 				break;
 			case 5:
-				_bulelt = Resources.Load ("_Bullets/Enemy/Bullet6") as GameObject;
-				bulletInstance = (GameObject)Instantiate (_bulelt, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
+				bulletPrefab = Resources.Load ("_Bullets/Enemy/Bullet6") as GameObject;
+				bulletInstance = (GameObject)Instantiate (bulletPrefab, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
 				break;
 			case 7:
-				_bulelt = Resources.Load ("_Bullets/Enemy/Bullet8") as GameObject;
-				bulletInstance = (GameObject)Instantiate (_bulelt, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
+				bulletPrefab = Resources.Load ("_Bullets/Enemy/Bullet8") as GameObject;
+				bulletInstance = (GameObject)Instantiate (bulletPrefab, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
 				break;
 			case 9:
 				break;
 			case 11:
-				_bulelt = Resources.Load ("_Bullets/Enemy/Bullet3") as GameObject;
-				bulletInstance = (GameObject)Instantiate (_bulelt, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
+				bulletPrefab = Resources.Load ("_Bullets/Enemy/Bullet3") as GameObject;
+				bulletInstance = (GameObject)Instantiate (bulletPrefab, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
 				break;
 			case 12:
-				_bulelt = Resources.Load ("_Bullets/Enemy/Bullet13") as GameObject;
-				bulletInstance = (GameObject)Instantiate (_bulelt, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
+				bulletPrefab = Resources.Load ("_Bullets/Enemy/Bullet13") as GameObject;
+				bulletInstance = (GameObject)Instantiate (bulletPrefab, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
 				break;
 			case 15:
-				_bulelt = Resources.Load ("_Bullets/Enemy/Bullet6") as GameObject;
-				bulletInstance = (GameObject)Instantiate (_bulelt, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
+				bulletPrefab = Resources.Load ("_Bullets/Enemy/Bullet6") as GameObject;
+				bulletInstance = (GameObject)Instantiate (bulletPrefab, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
 				break;
 			case 17:
-				_bulelt = Resources.Load ("_Bullets/Enemy/Bullet8") as GameObject;
-				bulletInstance = (GameObject)Instantiate (_bulelt, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
+				bulletPrefab = Resources.Load ("_Bullets/Enemy/Bullet8") as GameObject;
+				bulletInstance = (GameObject)Instantiate (bulletPrefab, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
 				break;
 			case 19:
 				break;
 			case 21:
-				_bulelt = Resources.Load ("_Bullets/Enemy/Bullet13") as GameObject;
-				bulletInstance = (GameObject)Instantiate (_bulelt, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
+				bulletPrefab = Resources.Load ("_Bullets/Enemy/Bullet13") as GameObject;
+				bulletInstance = (GameObject)Instantiate (bulletPrefab, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
 				break;
 			case 23:
-				_bulelt = Resources.Load ("_Bullets/Enemy/Bullet3") as GameObject;
-				bulletInstance = (GameObject)Instantiate (_bulelt, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
+				bulletPrefab = Resources.Load ("_Bullets/Enemy/Bullet3") as GameObject;
+				bulletInstance = (GameObject)Instantiate (bulletPrefab, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
 				break;
 			case 26:
-				_bulelt = Resources.Load ("_Bullets/Enemy/Bullet6") as GameObject;
-				bulletInstance = (GameObject)Instantiate (_bulelt, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
+				bulletPrefab = Resources.Load ("_Bullets/Enemy/Bullet6") as GameObject;
+				bulletInstance = (GameObject)Instantiate (bulletPrefab, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
 				break;
 			case 29:
-				_bulelt = Resources.Load ("_Bullets/Enemy/Bullet8") as GameObject;
-				bulletInstance = (GameObject)Instantiate (_bulelt, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
+				bulletPrefab = Resources.Load ("_Bullets/Enemy/Bullet8") as GameObject;
+				bulletInstance = (GameObject)Instantiate (bulletPrefab, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
 				break;
 			case 32:
-				_bulelt = Resources.Load ("_Bullets/Enemy/Bullet13") as GameObject;
-				bulletInstance = (GameObject)Instantiate (_bulelt, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
+				bulletPrefab = Resources.Load ("_Bullets/Enemy/Bullet13") as GameObject;
+				bulletInstance = (GameObject)Instantiate (bulletPrefab, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
 				break;
 			case 34:
-				_bulelt = Resources.Load ("_Bullets/Enemy/IceBall") as GameObject;
-				bulletInstance = (GameObject)Instantiate (_bulelt, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
+				bulletPrefab = Resources.Load ("_Bullets/Enemy/IceBall") as GameObject;
+				bulletInstance = (GameObject)Instantiate (bulletPrefab, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
 				bulletInstance.GetComponent<BulletEnemy>().isRoadExplosion = true;
 				break;
 			case 37:
-				_bulelt = Resources.Load ("_Bullets/Enemy/Bullet38") as GameObject;
-				bulletInstance = (GameObject)Instantiate (_bulelt, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
+				bulletPrefab = Resources.Load ("_Bullets/Enemy/Bullet38") as GameObject;
+				bulletInstance = (GameObject)Instantiate (bulletPrefab, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
 				break;
 			case 41:
-				_bulelt = Resources.Load ("_Bullets/Enemy/Bullet8") as GameObject;
-				bulletInstance = (GameObject)Instantiate (_bulelt, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
+				bulletPrefab = Resources.Load ("_Bullets/Enemy/Bullet8") as GameObject;
+				bulletInstance = (GameObject)Instantiate (bulletPrefab, posCheck, Quaternion.AngleAxis (angle, Vector3.forward));
 				break;
 			}
 			// Types 9 and 19 create no bullet, so no force or damage is set for them.
@@ -455,7 +455,7 @@ public class MeleeEnemy : Enemy {
 					// The type 34 ball is launched with twice the usual force.
 					bulletInstance.GetComponent<Rigidbody2D> ().AddForce (dir * 800f);
 				}
-				bulletInstance.GetComponent<BulletEnemy> ()._damage = GetDamage (typeEnemy)*isInscreaseDamage;
+				bulletInstance.GetComponent<BulletEnemy> ()._damage = GetDamage (typeEnemy)*increaseDamage;
 				bulletInstance.GetComponent<BulletEnemy> ().typeDamage = 1;
 				bulletInstance.GetComponent<BulletEnemy> ()._enemy = gameObject;
 			}

@@ -17,7 +17,7 @@ public class MeleeSollider : Sollider {
 	private GameObject _target;
 	public Vector3[] PathsMove;
 	[HideInInspector]
-	public float isInscreaseDamage = 1f;
+	public float increaseDamage = 1f;
 	[HideInInspector]
 	public float InscreaseDamageBuff = 1f;
 	public bool isDie;
@@ -97,7 +97,7 @@ public class MeleeSollider : Sollider {
 			}
 
 			// Any multiplier other than 1 shows the buff icon.
-			if(isInscreaseDamage != 1f){
+			if(increaseDamage != 1f){
 				iconBuff.SetActive(true);
 			}else{
 				iconBuff.SetActive(false);
@@ -167,12 +167,12 @@ public class MeleeSollider : Sollider {
 	/// resets them all.
 	/// </summary>
 	void IncreaseFriendDamage(){
-		foreach(GameObject g in SpawnController.listSoldierCurrent){
-			if(g != null){ 
-				if (Mathf.Abs(transform.position.x - g.transform.position.x) < GetRange(typeSoldier) && !g.GetComponent<MeleeSollider>().isDie && !isDie){
-					g.GetComponent<MeleeSollider>().isInscreaseDamage = InscreaseDamageBuff;
+		foreach(GameObject soldier in SpawnController.listSoldierCurrent){
+			if(soldier != null){ 
+				if (Mathf.Abs(transform.position.x - soldier.transform.position.x) < GetRange(typeSoldier) && !soldier.GetComponent<MeleeSollider>().isDie && !isDie){
+					soldier.GetComponent<MeleeSollider>().increaseDamage = InscreaseDamageBuff;
 				}else{
-					g.GetComponent<MeleeSollider>().isInscreaseDamage = 1;
+					soldier.GetComponent<MeleeSollider>().increaseDamage = 1;
 				}
 			}
 		}
@@ -217,7 +217,7 @@ public class MeleeSollider : Sollider {
 							AudioController.Play("Friendly_Near");
 						}
 						// The buff multiplier scales melee damage.
-						_target.GetComponent<HealthEnemy> ().DamageEnemy (GetDamage (typeSoldier)*isInscreaseDamage, knockBack);
+						_target.GetComponent<HealthEnemy> ().DamageEnemy (GetDamage (typeSoldier)*increaseDamage, knockBack);
 					}
 				
 				}
@@ -227,7 +227,7 @@ public class MeleeSollider : Sollider {
 
 	void InstanceBullet(int type){
 		if (_target != null) {
-			GameObject _Ob;
+			GameObject bulletPrefab;
 
 			Vector3 bulletDirection = _target.GetComponent<BoxCollider2D> ().bounds.center;
 			bulletDirection -= new Vector3(transform.position.x, transform.position.y, transform.position.z);
@@ -237,22 +237,22 @@ public class MeleeSollider : Sollider {
 			// Only types 3, 6 and 8 set bulletInstance here.
 			switch (type) {
 			case 3:  //Bullet4
-						_Ob =  Resources.Load ("_Bullets/_Soldier/Bullet4") as GameObject;				
-						bulletInstance = Instantiate (_Ob,_posAttack.position, Quaternion.AngleAxis(rotationAngle, Vector3.forward)) as GameObject;
+						bulletPrefab =  Resources.Load ("_Bullets/_Soldier/Bullet4") as GameObject;				
+						bulletInstance = Instantiate (bulletPrefab,_posAttack.position, Quaternion.AngleAxis(rotationAngle, Vector3.forward)) as GameObject;
 						break;
-			case 6:		_Ob = Resources.Load ("_Bullets/_Soldier/Bullet7") as GameObject;				
-						bulletInstance = Instantiate (_Ob, _posAttack.position, Quaternion.AngleAxis(rotationAngle, Vector3.forward)) as GameObject;
+			case 6:		bulletPrefab = Resources.Load ("_Bullets/_Soldier/Bullet7") as GameObject;				
+						bulletInstance = Instantiate (bulletPrefab, _posAttack.position, Quaternion.AngleAxis(rotationAngle, Vector3.forward)) as GameObject;
 						bulletInstance.GetComponent<BulletSoldier>().isRange = true;
 						break;
-			case 8:		_Ob =  Resources.Load ("_Bullets/_Soldier/Bullet9") as GameObject;				
-						bulletInstance = Instantiate (_Ob, _posAttack.position, Quaternion.AngleAxis(rotationAngle, Vector3.forward)) as GameObject;
+			case 8:		bulletPrefab =  Resources.Load ("_Bullets/_Soldier/Bullet9") as GameObject;				
+						bulletInstance = Instantiate (bulletPrefab, _posAttack.position, Quaternion.AngleAxis(rotationAngle, Vector3.forward)) as GameObject;
 						bulletInstance.GetComponent<BulletSoldier>().isRotate = true;
 						break;
 			default:
 						break;
 			}
 			bulletInstance.GetComponent<Rigidbody2D> ().AddForce (bulletForce * 400);
-			bulletInstance.GetComponent<BulletSoldier> ()._damage = GetDamage (typeSoldier)*isInscreaseDamage;
+			bulletInstance.GetComponent<BulletSoldier> ()._damage = GetDamage (typeSoldier)*increaseDamage;
 			bulletInstance.GetComponent<BulletSoldier> ().typeDamage = 1;
 			bulletInstance.GetComponent<BulletSoldier>()._knockBackChance = _knockBackChance;
 			// Bullets vanish after 0.5 seconds if they hit nothing.

@@ -10,14 +10,14 @@ public class PropsDrop : MonoBehaviour {
 	public GameObject _effect;
 	private bool isMove;
 	Tweener tween;
-	Tweener tween2;
+	Tweener bobTween;
 
 	// Use this for initialization
 	void Start () {
 		// After 4 seconds the fade blinks 5 half-cycles of 0.3 seconds, then destroys the pickup.
 		this.Invoke ("FadeColor", 4);
 		if (this.gameObject != null) {
-			tween2 = this.transform.DOMoveY (this.transform.position.y + 0.3f, 0.3f).SetLoops (-1, LoopType.Yoyo);
+			bobTween = this.transform.DOMoveY (this.transform.position.y + 0.3f, 0.3f).SetLoops (-1, LoopType.Yoyo);
 		}
 	}
 
@@ -46,7 +46,7 @@ public class PropsDrop : MonoBehaviour {
 				// Type 1 flies to the energy bar and adds energy on arrival.
 				case 1:
 					Vector3 posEnergy = GameObject.FindGameObjectWithTag ("EnergyBar").transform.position;
-					tween2.Kill (false);
+					bobTween.Kill (false);
 					this.transform.DOMove (posEnergy, 1f).OnComplete (delegate() {
 						InscreaseMana (3);
 					});
@@ -57,7 +57,7 @@ public class PropsDrop : MonoBehaviour {
 					this.transform.DOMove (new Vector3 (transform.position.x, transform.position.y + 2, 0), 0.7f).OnComplete (delegate() {
 						InscreaseMoney (SaveVariable._levelSelected+4);
 					});
-					tween2.Kill (false);
+					bobTween.Kill (false);
 					AudioController.Play ("PickUpGold");
 					break;
 				// Type 3 awards a single gem.
@@ -65,7 +65,7 @@ public class PropsDrop : MonoBehaviour {
 					this.transform.DOMove (new Vector3 (transform.position.x, transform.position.y + 2, 0), 0.7f).OnComplete (delegate() {
 						InscreaseMoney (1);
 					});
-					tween2.Kill (false);
+					bobTween.Kill (false);
 					AudioController.Play ("PickUpGold");
 					break;
 				default:

@@ -13,19 +13,19 @@ public class Skill4 : MonoBehaviour {
 
 	void InstanceSoldier(){
 		if (SaveVariable.arrFriendlyModelSelected.Count > 0) {
-			int value = Random.Range (0, SaveVariable.arrFriendlyModelSelected.Count);
+			int index = Random.Range (0, SaveVariable.arrFriendlyModelSelected.Count);
 			// If the random pick is too expensive, falls back to the last affordable one in the
 			// list.
-			if(maxEnergy < SaveVariable.arrFriendlyModelSelected[value].call_charges){
+			if(maxEnergy < SaveVariable.arrFriendlyModelSelected[index].call_charges){
 				for(int i = 0 ; i < SaveVariable.arrFriendlyModelSelected.Count; i++){
 					if(maxEnergy >= SaveVariable.arrFriendlyModelSelected[i].call_charges){
-						value = i; 
+						index = i; 
 					}
 				}
 			}
-			if(maxEnergy >= SaveVariable.arrFriendlyModelSelected [value].call_charges){
-				maxEnergy -= SaveVariable.arrFriendlyModelSelected[value].call_charges;
-				GameObject.FindGameObjectWithTag("ControllerSpawn").GetComponent<SpawnController>().SpawnSoldierCurrent(value, transform.position);
+			if(maxEnergy >= SaveVariable.arrFriendlyModelSelected [index].call_charges){
+				maxEnergy -= SaveVariable.arrFriendlyModelSelected[index].call_charges;
+				GameObject.FindGameObjectWithTag("ControllerSpawn").GetComponent<SpawnController>().SpawnSoldierCurrent(index, transform.position);
 				var effect = (GameObject)Instantiate (EffectApear, transform.position, transform.rotation);
 				Destroy (effect, 1);	
 				// Reschedules itself, so summoning repeats while energy remains.

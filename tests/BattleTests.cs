@@ -1,4 +1,4 @@
-// The battle's jobs, played through the GamePlay scene and the host's input; then the rules they rest on.
+// The battle, played through the GamePlay scene and the host's input; then the rules it rests on.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -188,11 +188,11 @@ public class BattleTests : IDisposable
 		float x = X(knight);
 		Play.Wait(2);
 		Assert.True(X(knight) > x);
-		Assert.Equal(ReadDataController.listSolliderLevel[4][0].friendly_damage, knight.isInscreaseDamage, 3);
+		Assert.Equal(ReadDataController.listSolliderLevel[4][0].friendly_damage, knight.increaseDamage, 3);
 		Assert.True(Until(() => Enemies.Any(e => e._health < e._healthMax) && knight.GetComponent<HealthSoldier>()._health < knight.GetComponent<HealthSoldier>()._healthMax));
 		priest.GetComponent<HealthSoldier>().DamageSoldier(1000, false);
 		Assert.True(Until(() => priest == null, 5));
-		Assert.Equal(1, knight.isInscreaseDamage);               // the blessing ends with the priest
+		Assert.Equal(1, knight.increaseDamage);               // the blessing ends with the priest
 		Assert.True(Until(() => knight == null, 120));
 	}
 
@@ -417,7 +417,7 @@ public class BattleTests : IDisposable
 		Assert.True(Shows("Dragon [run") && !Shows("Fire"));
 	}
 
-	// ---- The rules the jobs rest on ----
+	// ---- The rules the battle rests on ----
 
 	[Fact]
 	public void HeroLifeArmourReboundAndRegenerationCap()
@@ -529,10 +529,10 @@ public class BattleTests : IDisposable
 		Assert.True(Until(() => knight._health < knight._healthMax));
 		Assert.Equal(hero.PlayerHealthMax, hero.PlayerHealth);   // the soldier ahead is hit, not the hero behind
 		Func<MeleeEnemy, bool> buffer = e => e.InscreaseDamageBuff != 1;
-		Assert.True(Until(() => Enemies.Any(e => !buffer(e.GetComponent<MeleeEnemy>()) && e.GetComponent<MeleeEnemy>().isInscreaseDamage > 1) && Shows("BuffIcon [buff]"), 90));
+		Assert.True(Until(() => Enemies.Any(e => !buffer(e.GetComponent<MeleeEnemy>()) && e.GetComponent<MeleeEnemy>().increaseDamage > 1) && Shows("BuffIcon [buff]"), 90));
 		foreach (var e in Enemies.Where(e => buffer(e.GetComponent<MeleeEnemy>()))) e.DamageEnemy(e._health, false);
 		Play.Wait(0.1f);                                          // the buffers fall: their bonus ends
-		Assert.All(Enemies, e => Assert.Equal(1, e.GetComponent<MeleeEnemy>().isInscreaseDamage));
+		Assert.All(Enemies, e => Assert.Equal(1, e.GetComponent<MeleeEnemy>().increaseDamage));
 		Assert.True(Until(() => AudioController.Played.Count(p => p == "HoiMau") > heals && Shows("HealEffect"), 90));
 		Assert.True(Until(() => Play.Find("Bullet3(Clone)") != null || Play.Find("Bullet6(Clone)") != null, 90));
 
