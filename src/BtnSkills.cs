@@ -14,7 +14,7 @@ public class BtnSkills : MonoBehaviour
     public GameObject _mask2;
     public bool isCoudown;
     public GameObject _clickEffect;
-    private Tweener t;
+    private Tweener _tween;
     void Start()
     {
         // Starts with the mask clipped out of view, so the skill is shown as ready.
@@ -26,7 +26,7 @@ public class BtnSkills : MonoBehaviour
         isCoudown = true;
         _mask.ClipRect = new Rect(0, 0, 1, 1);
         // Tweens the clip offset from 0 to -1, uncovering the icon as the cooldown runs.
-        t = DOTween.To(UpdateValue, 0, -1, _cd).OnComplete(CompleteCountDown);
+        _tween = DOTween.To(UpdateValue, 0, -1, _cd).OnComplete(CompleteCountDown);
         _mask2.SetActive(true);
     }
 
@@ -44,8 +44,8 @@ public class BtnSkills : MonoBehaviour
 
     void IstanceEffectClick()
     {
-        GameObject obj = (GameObject)Instantiate(_clickEffect, this.transform.position, this.transform.rotation);
-        obj.transform.parent = this.transform;
+        GameObject effect = (GameObject)Instantiate(_clickEffect, this.transform.position, this.transform.rotation);
+        effect.transform.parent = this.transform;
     }
 
     void Update()

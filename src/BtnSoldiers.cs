@@ -16,7 +16,7 @@ public class BtnSoldiers : MonoBehaviour
     public bool isCheckFight;
     public bool isCoudown;
     public GameObject _clickEffect;
-    private Tweener t;
+    private Tweener _tween;
     public void CoutDown()
     {
         // With isCheckFight set, no timed cooldown runs; the button only goes inactive until
@@ -26,7 +26,7 @@ public class BtnSoldiers : MonoBehaviour
             isCoudown = true;
             _mask.ClipRect = new Rect(0, 0, 1, 1);
 
-            t = DOTween.To(UpdateValue, 0, -1, _cd).OnComplete(CompleteCountDown);
+            _tween = DOTween.To(UpdateValue, 0, -1, _cd).OnComplete(CompleteCountDown);
         }
         else
         {
@@ -48,8 +48,8 @@ public class BtnSoldiers : MonoBehaviour
 
     void IstanceEffectClick()
     {
-        GameObject obj = (GameObject)Instantiate(_clickEffect, this.transform.position, this.transform.rotation);
-        obj.transform.parent = this.transform;
+        GameObject effect = (GameObject)Instantiate(_clickEffect, this.transform.position, this.transform.rotation);
+        effect.transform.parent = this.transform;
     }
 
     /// <summary>
@@ -75,8 +75,8 @@ public class BtnSoldiers : MonoBehaviour
                     if (!isActive)
                     {
                         _mask.ClipRect = new Rect(0, -1, 1, 1);
-                        if (t != null)
-                            t.Kill(false);
+                        if (_tween != null)
+                            _tween.Kill(false);
                         isCoudown = false;
 
                         IstanceEffectClick();
@@ -86,9 +86,9 @@ public class BtnSoldiers : MonoBehaviour
                 else
                 {
                     _mask.ClipRect = new Rect(0, 0, 1, 1);
-                    if (t != null)
+                    if (_tween != null)
                     {
-                        t.Kill(false);
+                        _tween.Kill(false);
                         isCoudown = false;
                     }
                     isActive = false;
@@ -104,8 +104,8 @@ public class BtnSoldiers : MonoBehaviour
                 {
                     // No tween exists until CoutDown first runs, e.g. at round start.
                     _mask.ClipRect = new Rect(0, -1, 1, 1);
-                    if (t != null)
-                        t.Kill(false);
+                    if (_tween != null)
+                        _tween.Kill(false);
                     isCoudown = false;
 
                     IstanceEffectClick();
@@ -115,9 +115,9 @@ public class BtnSoldiers : MonoBehaviour
             else
             {
                 _mask.ClipRect = new Rect(0, 0, 1, 1);
-                if (t != null)
+                if (_tween != null)
                 {
-                    t.Kill(false);
+                    _tween.Kill(false);
                      isCoudown = false;
                 }
                 isActive = false;

@@ -30,11 +30,11 @@ public class RevivalDialog : MonoBehaviour
             SaveVariable._ankh--;
             // Deals 1000 damage to each living enemy to clear the field before the revival; null
             // entries are enemies already destroyed.
-            foreach(GameObject obj in SpawnController.listEnemyCurrent)
+            foreach(GameObject enemy in SpawnController.listEnemyCurrent)
             {
-              if(obj != null)
+              if(enemy != null)
               {
-                obj.GetComponent<HealthEnemy>().DamageEnemy(1000, false);
+                enemy.GetComponent<HealthEnemy>().DamageEnemy(1000, false);
               }
             }
             Time.timeScale = GameController.GameTimeScale;

@@ -158,7 +158,7 @@ public class UIController : MonoBehaviour
     {
         for (int i = 0; i < SaveVariable.arrSkillSelected.Count; i++)
         {
-            GameObject go = (GameObject)Instantiate(_btnSkill);
+            GameObject go = Instantiate(_btnSkill);
             go.GetComponent<BtnSkills>()._type = SaveVariable.arrSkillSelected[i].id;
             // The sprite name is photo_url cut before ".png". A URL without ".png" makes IndexOf
             // return -1 and Substring throw.
@@ -176,7 +176,7 @@ public class UIController : MonoBehaviour
     {
         for (int i = 0; i < SaveVariable.arrFriendlyModelSelected.Count; i++)
         {
-            GameObject go = (GameObject)Instantiate(_btnSoldier);
+            GameObject go = Instantiate(_btnSoldier);
             if (SaveVariable.arrFriendlyModelSelected[i].allow_cnum == 1)
             {
                 go.GetComponent<BtnSoldiers>().isCheckFight = true;
@@ -304,24 +304,24 @@ public class UIController : MonoBehaviour
             }
         }
         _winOb.SetActive(true);
-        int diamonAward = 0;
+        int goldAward = 0;
         // A first clear of the frontier level pays award_gold, and a replay pays max_gool.
         // listPlot is 0-based, hence the -1.
         if (SaveVariable._levelSelected == SaveVariable._currentLevelMap)
         {
-            diamonAward = ReadDataController.listPlot[SaveVariable._levelSelected - 1].award_gold;
+            goldAward = ReadDataController.listPlot[SaveVariable._levelSelected - 1].award_gold;
         }
         else
         {
-            diamonAward = ReadDataController.listPlot[SaveVariable._levelSelected - 1].max_gool;
+            goldAward = ReadDataController.listPlot[SaveVariable._levelSelected - 1].max_gool;
         }
         AudioController.Play("Win");
-        txtGoldAward.text = diamonAward + "";
+        txtGoldAward.text = goldAward + "";
         txtGolddrop.text = SaveVariable._GoldInMap + "";
         txtDiamonDrop.text = SaveVariable._GemInMap + "";
         // Gems found go to _diamon. Gold found plus the stage award go to _coin.
         SaveVariable._diamon += SaveVariable._GemInMap;
-        SaveVariable._coin += SaveVariable._GoldInMap + diamonAward;
+        SaveVariable._coin += SaveVariable._GoldInMap + goldAward;
     }
 
     void PauseGame()

@@ -327,7 +327,7 @@ public class UISelectMapController : MonoBehaviour
     public void SelectSkill(tk2dUIItem skill)
     {
         AudioController.Play("Click");
-        int checku = -1;
+        int foundIndex = -1;
 
         if(SaveVariable._isTut)
         {
@@ -341,13 +341,13 @@ public class UISelectMapController : MonoBehaviour
                     {
                         if (skill.gameObject.GetComponent<ItemChoose>()._skillModel.id == SaveVariable.arrSkill1Selected[i].id)
                         {
-                            checku = i; break;
+                            foundIndex = i; break;
                         }
                     }
 
-                    if (checku != -1)
+                    if (foundIndex != -1)
                     {
-                        SaveVariable.arrSkill1Selected.RemoveAt(checku);
+                        SaveVariable.arrSkill1Selected.RemoveAt(foundIndex);
                     }
                     else if (SaveVariable.arrSkill1Selected.Count < 2)
                     {
@@ -359,13 +359,13 @@ public class UISelectMapController : MonoBehaviour
                     {
                         if (skill.gameObject.GetComponent<ItemChoose>()._skillModel.id == SaveVariable.arrSkill2Selected[i].id)
                         {
-                            checku = i; break;
+                            foundIndex = i; break;
                         }
                     }
 
-                    if (checku != -1)
+                    if (foundIndex != -1)
                     {
-                        SaveVariable.arrSkill2Selected.RemoveAt(checku);
+                        SaveVariable.arrSkill2Selected.RemoveAt(foundIndex);
                     }
                     else if (SaveVariable.arrSkill2Selected.Count < 2)
                     {
@@ -377,13 +377,13 @@ public class UISelectMapController : MonoBehaviour
                     {
                         if (skill.gameObject.GetComponent<ItemChoose>()._skillModel.id == SaveVariable.arrSkill3Selected[i].id)
                         {
-                            checku = i; break;
+                            foundIndex = i; break;
                         }
                     }
 
-                    if (checku != -1)
+                    if (foundIndex != -1)
                     {
-                        SaveVariable.arrSkill3Selected.RemoveAt(checku);
+                        SaveVariable.arrSkill3Selected.RemoveAt(foundIndex);
                     }
                     else if (SaveVariable.arrSkill3Selected.Count < 2)
                     {
@@ -400,25 +400,25 @@ public class UISelectMapController : MonoBehaviour
     /// <summary>
     /// Toggles the soldier by id in the same way, with a limit of 5 chosen soldiers.
     /// </summary>
-    public void SelectSoldier(tk2dUIItem skill)
+    public void SelectSoldier(tk2dUIItem soldier)
     {
 		AudioController.Play("Click");
-        int checku = -1;
+        int foundIndex = -1;
         for (var i = 0; i < SaveVariable.arrFriendlyModelSelected.Count; i++)
         {
-            if (skill.gameObject.GetComponent<ItemChoose>()._soldierModel.id == SaveVariable.arrFriendlyModelSelected[i].id)
+            if (soldier.gameObject.GetComponent<ItemChoose>()._soldierModel.id == SaveVariable.arrFriendlyModelSelected[i].id)
             {
-                checku = i; break;
+                foundIndex = i; break;
             }
         }
 
-        if (checku != -1)
+        if (foundIndex != -1)
         {
-            SaveVariable.arrFriendlyModelSelected.RemoveAt(checku);
+            SaveVariable.arrFriendlyModelSelected.RemoveAt(foundIndex);
         }
         else if (SaveVariable.arrFriendlyModelSelected.Count < 5)
         {
-            SaveVariable.arrFriendlyModelSelected.Add(skill.gameObject.GetComponent<ItemChoose>()._soldierModel);
+            SaveVariable.arrFriendlyModelSelected.Add(soldier.gameObject.GetComponent<ItemChoose>()._soldierModel);
         }
 
 	     if(SaveVariable._isTut)
