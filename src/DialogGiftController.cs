@@ -6,22 +6,22 @@ using UnityEngine;
 /// </summary>
 public class DialogGiftController : MonoBehaviour {
 	public GameObject[] _arrGift;
-	int rd;
+	int giftIndex;
 	void OnEnable(){
 
-		// The int overload of Random.Range excludes the upper bound, so rd is always a valid index
+		// The int overload of Random.Range excludes the upper bound, so giftIndex is always a valid index
 		// into _arrGift.
-		rd = Random.Range(0,_arrGift.Length);
+		giftIndex = Random.Range(0,_arrGift.Length);
 		for(int i = 0; i < _arrGift.Length;i++){
-			if(i == rd)
+			if(i == giftIndex)
 				_arrGift[i].SetActive(true);
 			else
 				_arrGift[i].SetActive(false);
 		}
 	}
 	void Accept(){
-		// rd stays the index shown at open time, so the reward matches the visible gift.
-		AdsController.ShowAds (rd);
+		// giftIndex stays the index shown at open time, so the reward matches the visible gift.
+		AdsController.ShowAds (giftIndex);
 		gameObject.SetActive(false);
 	}
 	void Deaccept(){

@@ -31,7 +31,7 @@ public class ItemController : MonoBehaviour {
 			GameObject.Destroy (child.gameObject);
 		}
 		arrItem.Clear();
-		for(int i = 0 ; i < 5; i ++){
+		for(int i = 0 ; i < arrName.Length; i ++){
 			Item_Game item = new Item_Game();
 			// type keeps the original array index, so hero items keep types 3 and 4 even when
 			// earlier entries are skipped.
@@ -60,7 +60,7 @@ public class ItemController : MonoBehaviour {
 				countColumn ++;
 				countRow = 0;
 			}
-			GameObject item = (GameObject)Instantiate(_itemOb);
+			GameObject item = Instantiate(_itemOb);
 			item.GetComponent<ItemObject>().icon.SetSprite(arrItem[i]._iconName);
 			item.GetComponent<ItemObject>()._name.text = arrItem[i].name;
 			item.GetComponent<ItemObject>()._value.text = arrItem[i].price + string.Empty;

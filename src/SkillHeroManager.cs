@@ -71,16 +71,16 @@ public class SkillHeroManager : MonoBehaviour {
 		}
 	}
 
-	public void GetSkillHero(int type){
-		// type must be 1 to 3; any other value is out of range for nameImageHero and arrHeroes.
-		_nameHero.SetSprite(nameImageHero[type-1]);
+	public void GetSkillHero(int heroId){
+		// heroId must be 1 to 3; any other value is out of range for nameImageHero and arrHeroes.
+		_nameHero.SetSprite(nameImageHero[heroId-1]);
 		foreach (Transform child in _content) {
 			// Destroy takes effect at the end of the frame, so the old cells are still children
 			// while the new ones are added.
 			GameObject.Destroy(child.gameObject);
 		}
 		for(int i = 0 ; i < arrHeroes.Length; i ++){
-			if(i != type-1){
+			if(i != heroId-1){
 				arrHeroes[i].SetActive(false);
 			}else{
 				arrHeroes[i].SetActive(true);
@@ -100,7 +100,7 @@ public class SkillHeroManager : MonoBehaviour {
 		listSkillModel.Clear();
 		// Gets this hero's skills plus the shared ones (heroid -1), ordered by opening level so
 		// the grid fills in unlock order.
-		listSkillModel = ds.GetSkillModel("Select * From skills_model where heroid = '" + type +  "' or heroid = " + "'-1' ORDER BY level_open");
+		listSkillModel = ds.GetSkillModel("Select * From skills_model where heroid = '" + heroId +  "' or heroid = " + "'-1' ORDER BY level_open");
 		int countRow = 0;
 		int countColumn = 0;
 		// Exactly 10 cells are built, so the query must return at least 10 rows or indexing fails.
@@ -111,7 +111,7 @@ public class SkillHeroManager : MonoBehaviour {
 				countColumn ++;
 				countRow = 0;
 			}
-			GameObject item = (GameObject)Instantiate(itemHero);
+			GameObject item = Instantiate(itemHero);
 			item.GetComponent<SkillHero>()._nameTxt = listSkillModel[i].name;
 			item.GetComponent<SkillHero>()._desTxt = listSkillModel[i].description;
 

@@ -30,7 +30,7 @@ public class SoldierManager : MonoBehaviour {
 		int countRow = 0;
 		int countColumn = 0;	
 		for (int i = 0; i < listFriendModel.Count; i ++) {
-			GameObject item = (GameObject)Instantiate(itemSoldier);
+			GameObject item = Instantiate(itemSoldier);
 			// A saved level of 0 means locked, and the stored _level then becomes -1; only
 			// unlocked cells read prices by _level.
 			if(SaveVariable.arrSoldierLevel[listFriendModel[i].id] > 0){
@@ -51,7 +51,7 @@ public class SoldierManager : MonoBehaviour {
 			listArrSkill.Add(item);
 		}
 		for (int i = 0; i < listDefenseModel.Count; i ++) {
-			GameObject item = (GameObject)Instantiate(itemSoldier);
+			GameObject item = Instantiate(itemSoldier);
 			if(SaveVariable.arrDefenseLevel[listDefenseModel[i].id] > 0){
 				item.GetComponent<SkillHero>().isUnlock = true;
 			}else{
