@@ -25,8 +25,8 @@ public class BulletSoldier : MonoBehaviour {
 			bool knocked = false;
 			if(_knockBackChance >0){
 				// The chance is rolled out of 100, as the hero's knockback is.
-				int value = Random.Range(0, 100);
-				if(value < _knockBackChance){
+				int knockBackRoll = Random.Range(0, 100);
+				if(knockBackRoll < _knockBackChance){
 					knocked = true;
 				}
 			}

@@ -202,8 +202,8 @@ public class MeleeSollider : Sollider {
 						bool knockBack = false;
 						if (_knockBackChance > 0) {
 							// The chance is rolled out of 100, as the hero's knockback is.
-							int value = Random.Range (0, 100);
-							if (value < _knockBackChance) {
+							int knockBackRoll = Random.Range (0, 100);
+							if (knockBackRoll < _knockBackChance) {
 								knockBack = true;
 							}
 						}
